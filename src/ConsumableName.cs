@@ -1,0 +1,8 @@
+public enum ConsumableName {
+	ColdWater,
+	SpecialMenu,
+	ExtraChance,
+	JalapenoPinata,
+	TimeFreeze,
+	Appetizer
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FactCollectableInfo : CollectableInfo
+{
+    void Open()
+    {
+        manager.ShowFact((FactCollectable) Collectable);
+    }
+}

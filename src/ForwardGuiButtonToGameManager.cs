@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ForwardGuiButtonToGameManager : MonoBehaviour 
+{
+	void OnClick()
+	{
+		GameManager.GUIButtonOK();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PictureCollectableInfo : CollectableInfo
+{
+    void Open()
+    {
+        PictureCollectable picture = (PictureCollectable) Collectable;
+
+        Application.OpenURL(picture.Picture);
+    }
+}
