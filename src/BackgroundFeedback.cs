@@ -81,11 +81,15 @@ public class BackgroundFeedback : MonoBehaviour
         Show("Favorite Food Time!", favoriteFoodColor);
     }
 
+    void OnEffectEnd() { OnEffectEnd(null); }
+
     void OnEffectEnd(Bottle bottle = null)
     {
         foreach (TweenAlpha t in neonTween)
             t.Play(false);
     }
+
+    void ResetNeon() { ResetNeon(GameMode.Normal); }
 
     void ResetNeon(GameMode mode = GameMode.Normal)
     {

@@ -145,7 +145,7 @@ public class GCLeaderBoard : ScriptableObject
         
 		SetRect();
 		
-		if(GCInfo.leaderTab == GCInfo.LeaderTab.LeaderBoard)
+		if(GCInfo.leaderTab == GCInfo.TabToShow.Leader)
 		{
 			GCManager.MakeCall(GCManager.APICall.LeaderWeekly);
 			currentTab = State.leaderBoard;

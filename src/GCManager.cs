@@ -563,7 +563,7 @@ public class GCManager : MonoBehaviour {
 		string score = RequestData(jObject,"high_score");
 		string currency = RequestData(jObject,"currency");
 		string icon = RequestData(jObject,"icon");
-		GCUserDetails.GetInstance().SetGameDetails(storeIos,storeAndr,score,icon,name);
+		GCUserDetails.GetInstance().SetGameDetails(storeAndr,storeIos,score,currency,icon);
 		GCUserDetails.GetInstance().SaveUserData();
 
 		MakeCall (APICall.RetrieveDetails);

@@ -2,7 +2,8 @@
  * Holds a character's movement state for other components to read and set: direction, target,
  * facing and speed. Speed stores an unscaled base and multiplies it by SpeedMagnitude. Setting the
  * base to exactly walkSpeed or runSpeed raises OnWalk or OnRun, which is how Walk and Run notify
- * the animation. Start sets the multiplier to 1.
+ * the animation. Start sets the multiplier to 1. Each fixed step moves the rigidbody along the
+ * direction at that speed.
  */
 using UnityEngine;
 
@@ -109,6 +110,11 @@ public class MovementMotor : MonoBehaviour
 	protected virtual void Start()
 	{
 		SpeedMagnitude = 1;
+	}
+
+	void FixedUpdate()
+	{
+		rigidbody.velocity = movementDirection * speed;
 	}
 
 	public float MovementMagnitude()

@@ -136,7 +136,7 @@ public class UIStoreManager : MonoBehaviour {
 	private void Buy(){
 		Store.Status status = Store.BuyItem (selectedItem);
 		
-		if (status != Store.Status.Purchased){
+		if (status != Store.Status.BuySuccesfull){
 			SendMessage("Back");
 			return;
 		}
