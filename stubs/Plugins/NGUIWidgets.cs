@@ -59,25 +59,10 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-/// <summary>A checkbox (or tab); a change of state is sent as functionName(bool) to eventReceiver when one is set.</summary>
+/// <summary>A checkbox (or tab) that keeps its state.</summary>
 public class UICheckbox : MonoBehaviour
 {
-	public GameObject eventReceiver;
-	public string functionName = "OnActivate";
-	bool mChecked;
-
-	public bool isChecked
-	{
-		get { return mChecked; }
-		set
-		{
-			if (mChecked == value)
-				return;
-			mChecked = value;
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
-		}
-	}
+	public bool isChecked;
 }
 
 public class UIPanel : MonoBehaviour

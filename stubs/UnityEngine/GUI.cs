@@ -240,7 +240,7 @@ namespace UnityEngine
 		{
 			float x = Math.Max(a.x, b.x), y = Math.Max(a.y, b.y);
 			float w = Math.Min(a.x + a.width, b.x + b.width) - x, h = Math.Min(a.y + a.height, b.y + b.height) - y;
-			return new Rect(x, y, Math.Max(w, 0), h > 0 && w > 0 ? h : 0);
+			return w > 0 && h > 0 ? new Rect(x, y, w, h) : new Rect(x, y, 0, 0);
 		}
 	}
 

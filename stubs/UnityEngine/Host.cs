@@ -28,9 +28,7 @@ namespace UnityEngine
 		// Destroys every object, sets the clock back and points the data path (and PlayerPrefs) at dataPath.
 		public static void Reset(string dataPath = null)
 		{
-			foreach(GameObject go in GameObject.all.ToArray())
-				if(go.transform.parent == null)
-					DestroyNow(go);
+			DestroyTrees(GameObject.all.Where(go => go.transform.parent == null).ToArray());
 			GameObject.all.Clear();
 			destroyQueue.Clear();
 			scenes.Clear();
@@ -166,15 +164,7 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if(go != null)
 			{
-				foreach(Transform child in go.transform.children.ToArray())
-					DestroyNow(child.gameObject);
-				bool wasActive = go.activeInHierarchy;
-				foreach(Component c in go.components.ToArray())
-					DestroyComponent(c, wasActive);
-				go.destroyed = true;
-				if(go.transform.parentField != null)
-					go.transform.parentField.children.Remove(go.transform);
-				GameObject.all.Remove(go);
+				DestroyTrees(new[] { go });
 				return;
 			}
 			Component component = obj as Component;
@@ -182,37 +172,54 @@ namespace UnityEngine
 			{
 				if(component is Transform)
 					return;
-				DestroyComponent(component, component.gameObject.activeInHierarchy);
+				MonoBehaviour mb = component as MonoBehaviour;
+				if(mb != null)
+					Unload(mb, component.gameObject.activeInHierarchy);
+				component.destroyed = true;
 				component.gameObject.components.Remove(component);
 				return;
 			}
 			obj.destroyed = true;
 		}
 
-		static void DestroyComponent(Component c, bool wasActive)
+		// Destroys whole trees at once: every script gets OnDisable and OnDestroy while the others
+		// are still reachable, then all of them are gone.
+		static void DestroyTrees(IEnumerable<GameObject> roots)
 		{
-			if(c.destroyed)
-				return;
-			MonoBehaviour mb = c as MonoBehaviour;
-			if(mb != null)
+			List<GameObject> dying = roots.SelectMany(r => r.transform.Descendants()).Select(t => t.gameObject).Where(g => !g.destroyed).ToList();
+			Dictionary<GameObject, bool> wasActive = dying.ToDictionary(g => g, g => g.activeInHierarchy);
+			foreach(GameObject g in dying)
+				foreach(MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToArray())
+					Unload(mb, wasActive[g]);
+			foreach(GameObject g in dying)
 			{
-				if(wasActive)
-					mb.Deactivate();
-				if(mb.awoken)
-					Messages.Call(mb, "OnDestroy", null, false);
-				mb.coroutines.Clear();
-				mb.invokes.Clear();
+				foreach(Component c in g.components)
+					c.destroyed = true;
+				g.destroyed = true;
+				GameObject.all.Remove(g);
 			}
-			c.destroyed = true;
+			foreach(GameObject g in dying)
+				if(g.transform.parentField != null)
+					g.transform.parentField.children.Remove(g.transform);
+		}
+
+		static void Unload(MonoBehaviour mb, bool wasActive)
+		{
+			if(mb.destroyed)
+				return;
+			if(wasActive)
+				mb.Deactivate();
+			if(mb.awoken)
+				Messages.Call(mb, "OnDestroy", null, false);
+			mb.coroutines.Clear();
+			mb.invokes.Clear();
 		}
 
 		static void LoadPendingLevel()
 		{
 			string name = pendingLevel;
 			pendingLevel = null;
-			foreach(GameObject go in GameObject.all.ToArray())
-				if(go.transform.parent == null && !go.keptOnLoad && !go.asset)
-					DestroyNow(go);
+			DestroyTrees(GameObject.all.Where(go => go.transform.parent == null && !go.keptOnLoad && !go.asset).ToArray());
 			Action build;
 			if(!scenes.TryGetValue(name, out build))
 			{

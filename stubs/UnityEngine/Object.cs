@@ -94,11 +94,11 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = CloneTree(source, null, map);
 			clone.name = source.name + "(Clone)";
-			clone.transform.localPosition = position;
-			clone.transform.localRotation = rotation;
 			foreach(KeyValuePair<Object, Object> pair in map)
 				if(pair.Key is Component)
 					CopyFields(pair.Key, pair.Value, map);
+			clone.transform.localPosition = position;
+			clone.transform.localRotation = rotation;
 			clone.RefreshActive();
 			return original is GameObject ? clone : map[original];
 		}

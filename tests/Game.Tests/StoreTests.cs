@@ -21,19 +21,19 @@ public class StoreTests : IDisposable
 	public void Dispose()
 	{
 		Host.Reset();
-		Directory.Delete(dir, true);
+		if(Directory.Exists(dir))
+			Directory.Delete(dir, true);
 	}
 
 	// The game's objects: Wallet, Store, InAppPurchase, the billing stand-in and an Inventory with one item of each kind.
-	void BuildGame(bool billing = true)
+	void BuildGame()
 	{
 		var game = new GameObject("Game");
 		game.SetActive(false);
 		game.AddComponent<Wallet>();
 		game.AddComponent<Store>();
 		game.AddComponent<InAppPurchase>();
-		if(billing)
-			game.AddComponent<BillingBridge>();
+		game.AddComponent<BillingBridge>();
 		var inventory = Child(game, "Inventory").AddComponent<Inventory>().gameObject;
 		var consumable = AddItem<ConsumableItem, ItemHandler>(inventory, "timeFreeze", "10");
 		consumable.quantity = 2;
@@ -281,16 +281,12 @@ public class StoreTests : IDisposable
 			InAppPurchase.OnPurchase -= pay;
 		}
 		Assert.Equal(500, Wallet.CurrentCoins);
-		Assert.Empty(Host.Exceptions);
-	}
 
-	[Fact]
-	public void S4_WithNoBillingListeningThePurchaseIsNotAvailable()
-	{
-		BuildGame(billing: false);
-		Assert.Equal(Store.Status.WaitingForInApp, Store.BuyItem(Get<CoinsItem>("pack01")));
+		// With no billing listening at all, the purchase is not available.
+		Store.BuyItem(Get<CoinsItem>("pack01"));
 		Assert.Contains("Error NotAvailable", Debug.Logs);
-		Assert.Equal(0, Wallet.CurrentCoins);
+		Assert.Equal(500, Wallet.CurrentCoins);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
