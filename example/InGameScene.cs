@@ -300,7 +300,8 @@ public class InGameScene
 		Hud.pointsToCollectableBar.SetActive(false);
 		Hud.missionCompletedBar.duration = 0.2f;
 		Hud.consumableItemButtons = new List<UIHUDConsumableItemButton>();
-		for(int i = 0; i < 2; i++)
+		// As many as the equips screen passes on: its consumables but the extra chance.
+		for(int i = 0; i < 3; i++)
 		{
 			UIHUDConsumableItemButton button = Widget<UIHUDConsumableItemButton>(hud, "Consumable" + i);
 			button.manager = Hud;
@@ -374,7 +375,6 @@ public class InGameScene
 		Drag = drag.GetComponent<DragRecognizer>();
 		DragObject dragObject = drag.AddComponent<DragObject>();
 		dragObject.screenManager = Content;
-		dragObject.cameraDistance = 20;
 		dragObject.layersToTest = 1 << FoodLayer;
 		dragObject.layersToIgnore = new string[0];
 		dragObject.cameraLayer = "HUD";

@@ -1062,14 +1062,14 @@ public class GCManager : MonoBehaviour {
 				if (_item.locked) {
 					index++;
 				}
+			}
 			
-				if (index == list.Count) {
-					if (_imageCallType == LoadImageCall.NotifiImage) {
-						GCInfo._notifImage = list [0].itemImage;
-					}
-					_imageCallType = LoadImageCall.None;
-					return true;
+			if (index == list.Count) {
+				if (_imageCallType == LoadImageCall.NotifiImage) {
+					GCInfo._notifImage = list [0].itemImage;
 				}
+				_imageCallType = LoadImageCall.None;
+				return true;
 			}
 		} else {
 			loading = false;

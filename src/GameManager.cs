@@ -157,9 +157,10 @@ public class GameManager : MonoBehaviour
 			
 			if ((int)Instance.timer != (int)oldTimer && OnTimerUpdated != null)
 			{
-				OnTimerUpdated((int)Instance.timer+1);
+				OnTimerUpdated(Mathf.CeilToInt(Instance.timer));
 				
-				MatchDuration++;
+				if (Instance.timer < oldTimer)
+					MatchDuration++;
 			}
 		}
 	}

@@ -1,8 +1,8 @@
 /*
  * Runs delayed calls and waits on real time, so they keep working while the game is paused. Update
  * measures real time between frames into DeltaTime and TotalTime. Queued calls are held in a
- * shared static list. Each frame only the head of that list is checked, and it is fired once its
- * delay has passed.
+ * shared static list, ordered by when each is due. Each frame only the head of that list is checked,
+ * and it is fired once its delay has passed.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ public class InvokeHelper : MonoBehaviour {
   }
 
   /// <summary>
-  /// Kept sorted by requested delay, and the head is cached in nextMethod.
+  /// Kept sorted by due time, and the head is cached in nextMethod.
   /// </summary>
   static List<MethodToInvoke> methodsToInvoke = new List<MethodToInvoke>();
   static InvokeHelper instance;
@@ -93,9 +93,7 @@ public class InvokeHelper : MonoBehaviour {
 
     methodsToInvoke.Add(method);
     methodsToInvoke.Sort(delegate(MethodToInvoke x, MethodToInvoke y) {
-      // Sorted by delay alone: Invoke(a,"X",2) then Invoke(b,"Y",1) puts Y first, and it fires
-      // after 1 real second.
-      return x.time<y.time?-1:1;
+      return x.startTime+x.time<y.startTime+y.time?-1:1;
     });
 
     nextMethod = methodsToInvoke[0];

@@ -58,17 +58,22 @@ namespace GameChangerServer
 				HttpListenerContext ctx;
 				try { ctx = listener.GetContext(); }
 				catch(Exception) { return; }
-				string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-				int status = 200;
-				object answer;
-				lock(Users)
-					answer = Answer(ctx.Request.RawUrl, form, ref status);
-				Log?.WriteLine(ctx.Request.HttpMethod + " " + ctx.Request.RawUrl + " -> " + status);
-				byte[] body = answer as byte[] ?? Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
-				ctx.Response.StatusCode = status;
-				ctx.Response.ContentType = answer is byte[] ? "image/png" : "application/json";
-				ctx.Response.ContentLength64 = body.Length;
-				try { ctx.Response.OutputStream.Write(body, 0, body.Length); ctx.Response.Close(); }
+				// A request still in flight when Stop closes the listener fails here, and the next GetContext ends the loop.
+				try
+				{
+					string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+					int status = 200;
+					object answer;
+					lock(Users)
+						answer = Answer(ctx.Request.RawUrl, form, ref status);
+					Log?.WriteLine(ctx.Request.HttpMethod + " " + ctx.Request.RawUrl + " -> " + status);
+					byte[] body = answer as byte[] ?? Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
+					ctx.Response.StatusCode = status;
+					ctx.Response.ContentType = answer is byte[] ? "image/png" : "application/json";
+					ctx.Response.ContentLength64 = body.Length;
+					ctx.Response.OutputStream.Write(body, 0, body.Length);
+					ctx.Response.Close();
+				}
 				catch(Exception) { }
 			}
 		}

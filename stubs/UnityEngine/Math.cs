@@ -202,6 +202,7 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
 		public static float InverseLerp(float a, float b, float value)
 		{

@@ -234,18 +234,21 @@ public class GameChangerTests : IDisposable
 	{
 		var ann = User("ann", "a", "ann@mail.example");
 		var bob = User("bob", "b", "bob@mail.example");
+		Manager();
+		GCManager.GoToPage(GCManager.PageName.LeaderBoard_Page);
+		// Nobody has a score yet: the empty board loads, with its OK.
+		Until(() => GUI.Drawn("WEEKLY") && GUI.Drawn("ok_off"), "empty weekly board");
 		Post("/v1/games/jar/users/" + ann.Token + "/submit_score", "gc_score=300");
 		Post("/v1/games/jar/users/" + bob.Token + "/submit_score", "gc_score=900");
 		Post("/v1/games/jar/users/" + ann.Token + "/submit_score", "gc_score=1200");
-		Manager();
-		GCManager.GoToPage(GCManager.PageName.LeaderBoard_Page);
-		Until(() => GUI.Drawn("WEEKLY") && GUI.Drawn("1200"), "weekly board");
-		Assert.Equal(new[] { "ann", "bob" }, GCManager.weeklyList.Select(i => i.itemName));
-		Assert.Equal(new[] { "1200", "900" }, GCManager.weeklyList.Select(i => i.itemScore));
 		Tap("TODAY");
 		Until(() => GCManager.monthlyList.Count == 2 && !GCManager.loading && GUI.Drawn("bob"), "today board");
 		Tap("ALL TIME");
 		Until(() => GCManager.alltimeList.Count == 2 && !GCManager.loading && GUI.Drawn("900"), "all-time board");
+		Tap("WEEKLY");
+		Until(() => GCManager.weeklyList.Count == 2 && GUI.Drawn("1200"), "weekly board");
+		Assert.Equal(new[] { "ann", "bob" }, GCManager.weeklyList.Select(i => i.itemName));
+		Assert.Equal(new[] { "1200", "900" }, GCManager.weeklyList.Select(i => i.itemScore));
 		Rect rewards = GCInfo.Converter(new Rect(640, 80, 350, 58));
 		GUI.Click(rewards.x + 10, rewards.y + 10);
 		Until(() => GUI.Drawn("Reward 500"), "rewards tab");
@@ -295,9 +298,9 @@ public class GameChangerTests : IDisposable
 		new GameObject("Game", typeof(GameCycle), typeof(GameChangerManager));
 		Host.Run(0.1f);
 		GameCycle.InitGame(GameMode.Normal);
-		Host.Run(30f, 0.5f);
+		Host.Run(33f, 0.5f);
 		GameCycle.GameOver(false);
-		// Thirty seconds played: half a minute at ten points a minute.
+		// 33 seconds played at ten points a minute: 5.5, of which the server keeps 5.
 		Until(() => GCUserDetails.GetInstance().gcNewPoints == "5", "tally answer");
 		Assert.Equal("5", GCUserDetails.GetInstance().gcPoints);
 		Assert.Equal(5, ann.Points);

@@ -154,6 +154,13 @@ public class RoundTests : IDisposable
 		Host.Run(2);
 		Assert.True(taco == null);
 		Assert.Equal(favourite ? 5 : 0, scene.Health.Satisfaction);
+
+		// A swipe that starts beside a food and crosses it pushes it too.
+		taco = Spawner.Spawn(scene.Taco, new Vector3(6.5f, 2, 0), Quaternion.identity);
+		at = (Vector2)Camera.main.WorldToScreenPoint(taco.transform.position) + new Vector2(-80, 0);
+		scene.Drag.Drag(at, at + new Vector2(160, 0), 2);
+		Host.Run(0.04f);
+		Assert.True(taco.GetComponent<Food>().touched);
 		NoErrors();
 	}
 
@@ -165,7 +172,12 @@ public class RoundTests : IDisposable
 		scene.Health.loseSatisfaction = 0;
 		Host.Run(1);
 		Assert.Equal("9m", scene.Hud.time[0].text);
-		Host.Run(9.1f);
+		// The frame of the first timeout sets the timer back: the label shows the whole ten seconds again,
+		// and the jump back is no second played (the loading frame took the timer below 10, so nine counted).
+		for(int i = 0; i < 600 && GameManager.Lives == 3; i++)
+			Host.Frame();
+		Assert.Equal(("10m", 9), (scene.Hud.time[0].text, GameManager.MatchDuration));
+		Host.Run(0.1f);
 		Assert.Equal(2, GameManager.Lives);
 		Assert.Equal("hud_lifeOff", scene.Hud.health[2].spriteName);
 		Assert.Equal(0, GameManager.Coins);
@@ -297,19 +309,20 @@ public class RoundTests : IDisposable
 	public void G9_ConsumablesFreezeTimeServeFavouritesBlockAPepperAndAddALife()
 	{
 		Load();
-		scene.Hud.ConsumableItems = new List<ConsumableItem> { (ConsumableItem)RoundScene.ItemOf("timeFreeze"), (ConsumableItem)RoundScene.ItemOf("specialMenu") };
+		scene.Hud.ConsumableItems = new[] { "timeFreeze", "specialMenu", "coldWater" }.Select(id => (ConsumableItem)RoundScene.ItemOf(id)).ToList();
 		Play();
 		UIHUDConsumableItemButton freeze = scene.Hud.consumableItemButtons[0], special = scene.Hud.consumableItemButtons[1];
 		Assert.Equal("hud_timeFreezeOFF", freeze.icon.spriteName);
+		Assert.Equal("coldWater", scene.Hud.consumableItemButtons[2].Item.ID);
 		Send(freeze.gameObject, "OnClick");
 		Assert.Equal(3, GameManager.FreezeTimer);
 		Assert.True(scene.Hud.hourglass.activeSelf);
 		Assert.Equal("hud_timeFreezeON", freeze.icon.spriteName);
 		Host.Run(3.1f);
 		Assert.False(scene.Hud.hourglass.activeSelf);
-		// The spent item's button is given up: the one left moves to the first button.
-		Assert.Equal("specialMenu", freeze.Item.ID);
-		Assert.False(special.button.gameObject.activeSelf);
+		// The spent item's button is given up: the ones left move up a button.
+		Assert.Equal(("specialMenu", "coldWater"), (freeze.Item.ID, special.Item.ID));
+		Assert.False(scene.Hud.consumableItemButtons[2].button.gameObject.activeSelf);
 
 		scene.FoodCannon.enabled = true;
 		Host.Frame();

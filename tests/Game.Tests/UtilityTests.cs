@@ -88,10 +88,14 @@ public class UtilityTests
 		Assert.Equal(0, a.Signals + b.Signals);
 		Host.Run(0.2f);
 		Assert.Equal((0, 1, false), (a.Signals, b.Signals, waited));
+		// Queued later with a shorter delay, but due after a: it does not hold a back.
+		InvokeHelper.Invoke(b, "OnSignal", 1.5f);
 		Host.Run(0.6f);
 		Assert.Equal((0, true), (a.Signals, waited));
 		Host.Run(0.4f);
-		Assert.Equal(1, a.Signals);
+		Assert.Equal((1, 1), (a.Signals, b.Signals));
+		Host.Run(0.6f);
+		Assert.Equal(2, b.Signals);
 		Assert.Equal(0f, Time.time);
 	}
 
