@@ -281,13 +281,16 @@ public class GameChangerTests : IDisposable
 	{
 		var ann = User("ann", "secret", "ann@mail.example");
 		LogIn("ann", "secret");
+		// The login's follow-on answers are read first: the power-ups, the list of games, then the power-ups again from the list page.
+		Until(() => Debug.Logs.Count(l => l.Contains("\"powerups\"")) == 2, "follow-on answers read");
 		new GameObject("Game", typeof(Wallet), typeof(GameChangerManager));
 		Host.Frame();
 		Wallet.AddCoins(30);
-		Until(() => ann.Currency == 30, "add_currency");
+		Until(() => GCInfo.testScrMsg.Contains("\"total\":30"), "add answer read");
+		Assert.Equal(30, ann.Currency);
 		Wallet.UseCoins(12);
-		Until(() => ann.Currency == 18, "spend_currency");
-		Until(() => GCInfo.testScrMsg.Contains("\"total\":18"), "answer read");
+		Until(() => GCInfo.testScrMsg.Contains("\"total\":18"), "spend answer read");
+		Assert.Equal(18, ann.Currency);
 	}
 
 	[Fact]
@@ -327,7 +330,8 @@ public class GameChangerTests : IDisposable
 		GUI.Type("Score", "900");
 		Host.Frame();
 		Tap("submit");
-		Until(() => ann.HighScore == 900, "score submitted");
+		Until(() => GCInfo.testScrMsg.Contains("\"high_score\":900"), "score answer read");
+		Assert.Equal(900, ann.HighScore);
 		GUI.Type("Tally Score", "1234");
 		GUI.Type("minutes", "1.5");
 		GUI.Type("$ spent", "0.99");
@@ -336,7 +340,7 @@ public class GameChangerTests : IDisposable
 		// 12 for the score, 15 for the minutes, 99 for the dollars.
 		Until(() => GUI.Drawn("newGC PTS :126"), "tally points shown");
 		Tap("Leaderboard");
-		Until(() => GCInfo.testScrMsg.Contains("\"gc_score\":900"), "leaderboard answer");
+		Until(() => GCInfo.testScrMsg.Contains("\"high_scores\":[{\"gc_login\":\"ann\",\"gc_score\":900"), "leaderboard answer");
 		Until(() => GUI.Drawn("Server Responce"), "answer drawn");
 	}
 
