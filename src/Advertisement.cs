@@ -176,7 +176,7 @@ public class Advertisement : MonoBehaviour {
 				break;
 			
 			case Position.BottomRight:
-				position = new Vector2(w - size.x, Screen.height - size.y);
+				position = new Vector2(w - size.x, h - size.y);
 				break;
 			
 		}

@@ -42,7 +42,7 @@ public class BackgroundSelector : MonoBehaviour
 				break;
 		}
 
-		if (current == null)
+		if (current == null || !current.Equipped)
 			return;
 
 		if (material.mainTexture != backgroundDictionary[current.ID].texture)

@@ -102,10 +102,13 @@ public class CharacterSelector : MonoBehaviour
 	{
         print("DeactivadeOld");
 
-        // Once SelectNext has deactivated the oldest queued character early, this flag makes
-        // OnDeactivateOld return without deactivating another one.
+        // Once SelectNext has deactivated the oldest queued character early, this flag makes the
+        // next OnDeactivateOld return without deactivating another one.
         if (skipNextDeactivateOld)
+        {
+            skipNextDeactivateOld = false;
             return;
+        }
 
 		if (oldCharacters.Count > 0)
 		{

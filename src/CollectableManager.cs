@@ -126,10 +126,10 @@ public class CollectableManager : MonoBehaviour
 
 		List<Collectable.Data> collectables = Data.Load().collectables;
 		
-		// Every saved id must match a child collectable; an unknown id throws
-		// KeyNotFoundException.
+		// A saved id that matches no child collectable is skipped.
 		foreach(Collectable.Data data in collectables)
-			collectableDictionary[data.ID].Restore(data);
+			if(collectableDictionary.ContainsKey(data.ID))
+				collectableDictionary[data.ID].Restore(data);
 	}
 
 	public void Save()

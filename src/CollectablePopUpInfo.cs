@@ -39,8 +39,9 @@ public class CollectablePopUpInfo : MonoBehaviour
             
             if (descriptionLabel != null)
             {
-                descriptionLabel.gameObject.active = true;
-                descriptionLabel.text = ((FactCollectable) collectable).Fact;
+                descriptionLabel.gameObject.active = collectable is FactCollectable;
+                if (collectable is FactCollectable)
+                    descriptionLabel.text = ((FactCollectable) collectable).Fact;
             }
         }
     }

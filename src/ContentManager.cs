@@ -24,6 +24,10 @@ public class ContentManager : MonoBehaviour {
 		
 		ContentStack.OnScreenChangedStack += ChangeCurrentScreen;
 	}
+
+	protected virtual void OnDestroy() {
+		ContentStack.OnScreenChangedStack -= ChangeCurrentScreen;
+	}
 	
 	void OnDisable() {
 		ScreenChanged();
@@ -45,7 +49,8 @@ public class ContentManager : MonoBehaviour {
 		if(screens.Count <= 1)
 			return;
 		
-		currentActiveScreen.SendMessage("OnTabClosed", SendMessageOptions.DontRequireReceiver);
+		if(currentActiveScreen != null)
+			currentActiveScreen.SendMessage("OnTabClosed", SendMessageOptions.DontRequireReceiver);
 
 		screens.Pop();
 		
@@ -74,7 +79,7 @@ public class ContentManager : MonoBehaviour {
 	}
 	
 	protected void Exit() {
-		if(OnScreenChanged != null)
+		if(OnScreenChanged != null && currentActiveScreen != null)
 			OnScreenChanged(currentActiveScreen.name, string.Empty);
 		
 		Application.Quit();

@@ -161,7 +161,8 @@ public class ContentStack : MonoBehaviour
             tab = Pop();
         }
 
-        stack.Push(t);
+        if (tab == t)
+            stack.Push(t);
     }
 
     ContentController Peek()

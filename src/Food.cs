@@ -157,7 +157,7 @@ public class PepperAvoided : MonoBehaviour
 	{
 		if (LayerMask.LayerToName(target.gameObject.layer) != targetLayer) return;
 		
-		if (food.touched)
+		if (food.touched && Player.Character != null)
 			Player.Character.FoodTrigger.OnPepperNotTaken();
 	}
 }

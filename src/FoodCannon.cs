@@ -53,7 +53,18 @@ public class FoodCannon : Cannon
 		timer = WaitTimer ? 1f / _spawnRate : 0f;
 
 		if (item)
+		{
+			item.OnUsed -= SpecialMenu;
 			item.OnUsed += SpecialMenu;
+		}
+	}
+
+	protected override void OnDestroy ()
+	{
+		base.OnDestroy ();
+
+		if (item)
+			item.OnUsed -= SpecialMenu;
 	}
 
 	void Update ()

@@ -14,7 +14,7 @@ public class GameContentManager : ContentManager {
 	public static event System.Action<bool> OnJumpButton;
 
 	public static System.Delegate[] JumpS() {
-		return OnJumpButton.GetInvocationList();
+		return OnJumpButton != null ? OnJumpButton.GetInvocationList() : new System.Delegate[0];
 	}
 
 	#region U3D
@@ -39,7 +39,8 @@ public class GameContentManager : ContentManager {
 		GameCycle.OnGameReset += OnGameReset;
 	}
 	
-	void OnDestroy () {
+	protected override void OnDestroy () {
+		base.OnDestroy();
 		GameCycle.OnGameLoaded -= OnGameLoaded;
 		GameCycle.OnGameInit -= OnGameInit;
 		GameCycle.OnGameResumed -= OnGameResumed;

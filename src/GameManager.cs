@@ -155,9 +155,10 @@ public class GameManager : MonoBehaviour
 			
 			Instance.timer = value;
 			
-			if ((int)Instance.timer != (int)oldTimer && OnTimerUpdated != null)
+			if ((int)Instance.timer != (int)oldTimer)
 			{
-				OnTimerUpdated(Mathf.CeilToInt(Instance.timer));
+				if (OnTimerUpdated != null)
+					OnTimerUpdated(Mathf.CeilToInt(Instance.timer));
 				
 				if (Instance.timer < oldTimer)
 					MatchDuration++;
@@ -239,7 +240,10 @@ public class GameManager : MonoBehaviour
 		gameTips = new List<int>(tips);
 		
 		if (item != null)
+		{
+			item.OnUsed -= TimeFreeze;
 			item.OnUsed += TimeFreeze;
+		}
 	}
 	
 	private void Update ()
@@ -271,6 +275,9 @@ public class GameManager : MonoBehaviour
 		GameCycle.OnGameInit -= OnGameInit;
 		GameCycle.OnGameReset -= OnGameReset;
 		GameCycle.OnGameOver -= OnGameOver;
+
+		if (item != null)
+			item.OnUsed -= TimeFreeze;
 	}
 
 	private void OnGameInit (GameMode mode)

@@ -21,7 +21,7 @@ public class LabelAnimation : IAnimation
 	public override IEnumerator Animate()
 	{
 		int currentValue = oldValue;
-		int increment = Mathf.Max((int)((newValue - oldValue) / updateSeconds * delta), 1);
+		int increment = Mathf.Max((int)((newValue - oldValue) / Mathf.Max(updateSeconds, delta) * delta), 1);
 
 		while (currentValue < newValue)
 		{

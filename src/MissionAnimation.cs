@@ -103,7 +103,8 @@ public class MissionAnimation : IAnimation
 
             ui.completed.alpha = ui.Mission.Completed ? 1 : 0;
 
-            ui.transform.localPosition = startPosition[i];
+            if (i < startPosition.Count)
+                ui.transform.localPosition = startPosition[i];
         }
 
         done = true;

@@ -70,9 +70,9 @@ public class MovementMotor : MonoBehaviour
 		get{ return speed; }
 		set
 		{	
-			// The check compares with the scaled speed. Before Start the multiplier is 0, so Walk
-			// stores the base and fires OnWalk while speed stays 0 until Start sets the magnitude.
-			if(speed == value)
+			// The check compares with the base. Before Start the multiplier is 0, so Walk stores the
+			// base and fires OnWalk while speed stays 0 until Start sets the magnitude.
+			if(speedWithoutSlow == value)
 				return;
 			
 			speedWithoutSlow = value;

@@ -105,6 +105,7 @@ public class Player : MonoBehaviour
 				continue;
 
 			character.FoodTrigger.OnFoodTaken -= GameManager.FoodTaken;
+			character.FoodTrigger.OnFoodWasted -= GameManager.FoodWasted;
 			character.FoodTrigger.OnPepperTaken -= GameManager.PepperTaken;
 			character.FoodTrigger.OnPepperEffectBegan -= GameManager.PepperEffectBegan;
 			character.FoodTrigger.OnPepperEffectEnded -= GameManager.PepperEffectEnded;

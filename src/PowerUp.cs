@@ -28,12 +28,18 @@ public class PowerUp : MonoBehaviour
 		coldWater = false;
 
 		if (item != null)
+		{
+			item.OnUsed -= ColdWaterUsed;
 			item.OnUsed += ColdWaterUsed;
+		}
 	}
 
 	void OnDestroy()
 	{
 		GameCycle.OnGameReset -= OnGameReset;
+
+		if (item != null)
+			item.OnUsed -= ColdWaterUsed;
 	}
 
 	private bool coldWater;

@@ -81,7 +81,11 @@ public class ProgressBarAnimation : IAnimation
     public override void Skip()
     {
         if (newIndex < 0)
+        {
+            done = true;
+
             return;
+        }
 
         progressBar.fillAmount = (newIndex < newCollectables.Count) ? newCollectables[newIndex].Progress : 0;
         icon.spriteName = newCollectables[newIndex].Icon;

@@ -73,6 +73,7 @@ public class UIConsumableItemButtom : MonoBehaviour {
 		if(item.Quantity <= 0 && !Wallet.HasCoins(int.Parse(item.Price))) {
 			Popup.ShowMessage("Store", message, new List<Popup.Button>() { new Popup.Button("Confirm", Confirmed), new Popup.Button("Cancel", Canceled) });
 			Time.timeScale = 0;
+			return;
 		}
 		
 		if(item.Quantity <= 0 && !manager.Buy(item))
@@ -95,9 +96,11 @@ public class UIConsumableItemButtom : MonoBehaviour {
 		if(coinPack.Buy() == Store.Status.BuySuccesfull) {
 			OnClick();
 		}
+		else button.isEnabled = true;
 	}
 	
 	private void Canceled() {
 		Time.timeScale = 1;
+		button.isEnabled = true;
 	}
 }

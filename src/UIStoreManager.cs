@@ -22,6 +22,10 @@ public class UIStoreManager : MonoBehaviour {
 			return spawned;
 		}
 		
+		public void Reset(){
+			count = 0;
+		}
+		
 		private GameObject GetPrefab(){
 			return count++ % 2 == 0 ? evenPrefab : oddPrefab;
 		}
@@ -197,6 +201,7 @@ public class UIStoreManager : MonoBehaviour {
 		consumables.Clear();
 		equippables.Clear();
 		coins.Clear();
+		factories.ForEach(f => f.Reset());
 	}
 
 	private void OnItemsUpdated(){

@@ -11,12 +11,16 @@ public class UIStoryManager : MonoBehaviour {
         GameCycle.OnGameReset += OnGameReset;
     }
 
+	void OnDestroy(){
+		GameCycle.OnGameReset -= OnGameReset;
+	}
+
 	void Start () {
 		currentPage = 0;
 	}
 	
 	void Update () {
-		if(lastTime < Time.realtimeSinceStartup){
+		if(currentPage > 0 && lastTime < Time.realtimeSinceStartup){
 
 			lastTime = Time.realtimeSinceStartup + individualScreenTime;
 			CloseAnimation();

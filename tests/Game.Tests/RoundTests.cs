@@ -609,6 +609,88 @@ public class RoundTests : IDisposable
 	}
 
 	[Fact]
+	public void Pepper_EndingWhileSlowedStillWalks()
+	{
+		Load();
+		Play();
+		MovementMotor motor = scene.Character.Motor;
+		Feed(scene.Pepper);
+		Host.Run(0.5f);
+		Feed(scene.ColdBottle);
+		Host.Run(2.1f);
+		Assert.Equal(motor.walkSpeed, motor.Speed);
+	}
+
+	[Fact]
+	public void Story_FirstFrameBeforeAnyPageWaits()
+	{
+		UIStoryManager story = new GameObject("Story").AddComponent<UIStoryManager>();
+		story.storyPage = new ChangeImageAnimation[1];
+		Host.Frame();
+		NoErrors();
+	}
+
+	[Fact]
+	public void Results_AnimationsFinishForPicturesMoreMissionsAllCompletedAndNoDuration()
+	{
+		Load();
+		UIResultsManager results = scene.Results;
+		GameObject holder = new GameObject("Picture");
+		holder.SetActive(false);
+		PictureCollectable picture = holder.AddComponent<PictureCollectable>();
+		picture.title = "picture1";
+		results.accumulated.popUp.Collectable = picture;
+		Assert.Equal("You've unlocked the picture1", results.accumulated.popUp.titleLabel.text);
+		Assert.False(results.accumulated.popUp.descriptionLabel.gameObject.activeSelf);
+
+		List<Mission> one = MissionManager.ActiveMissions.Take(1).ToList();
+		results.missions.Init(one);
+		results.missions.Update(one, MissionManager.ActiveMissions);
+		results.missions.Skip();
+		Assert.Equal("Eat 6 foods", results.missions.missions[2].description.text);
+
+		AccumulatedManager.Collectables.ForEach(c => c.completed = true);
+		results.accumulated.Update(AccumulatedManager.Collectables);
+		results.accumulated.Skip();
+		Assert.True(results.accumulated.Done);
+
+		results.coins.updateSeconds = 0;
+		System.Collections.IEnumerator count = results.coins.Update(0, 7).Animate();
+		while(count.MoveNext()) { }
+		Assert.Equal("7", results.coins.label.text);
+		Assert.True(results.coins.Done);
+	}
+
+	// Close and Exit serve the content managers; a closed screen leaves none current.
+	[Fact]
+	public void ContentManager_BackAndExitAfterClose()
+	{
+		Load();
+		Play();
+		GameCycle.PauseGame();
+		Action<string, string> onChanged = (from, to) => { };
+		ContentManager.OnScreenChanged += onChanged;
+		try
+		{
+			Call("Close");
+			GameCycle.ResumeGame();
+			Assert.True(Shown("HUD"));
+			Call("Close");
+			Call("Exit");
+			Assert.True(Application.QuitCalled);
+		}
+		finally
+		{
+			ContentManager.OnScreenChanged -= onChanged;
+		}
+	}
+
+	void Call(string method)
+	{
+		typeof(ContentManager).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(scene.Content, null);
+	}
+
+	[Fact]
 	public void TimeFreeze_HoldsTheTimer()
 	{
 		Load();
@@ -631,7 +713,11 @@ public class RoundTests : IDisposable
 		Feed(scene.Taco);
 		GameCycle.GameOver(false);
 		Host.Frame();
+		// An entry of a collectable no longer in the scene is skipped; the others still load.
+		string saved = Path.Combine(dir, "Collectables.xml");
+		File.WriteAllText(saved, File.ReadAllText(saved).Replace("\"fact1\"", "\"gone\""));
 		Load();
+		NoErrors();
 		Assert.True(scene.Missions[0].Completed);
 		Assert.False(scene.Missions[1].Completed);
 		Assert.True(scene.FoodsFact.Completed);
