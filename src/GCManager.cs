@@ -380,7 +380,7 @@ public class GCManager : MonoBehaviour {
 			GCGUIExt.DrawTexture(logoRect, Resources.Load("GcLogin/GC_logo") as Texture2D);
 			GCGUIExt.RotatingTexture(rotateRect,_loadIcon,angle);
 		}
-		if (errorPopup && !errorMsg.Contains("internet") && !errorMsg.Contains("timed" )) {
+		if (errorPopup) {
 			int choice = GCInfo.PopUp (errorMsg);
 			if (choice == 0) {
 				errorPopup = false;
@@ -411,7 +411,9 @@ public class GCManager : MonoBehaviour {
 					GoToPage (PageName.Main_Page);
 				}
 			}
-			internetPopUp = false;
+			if (choice == 0 || errorMsg.Contains ("showing this page")) {
+				internetPopUp = false;
+			}
 		}
 	}
 
@@ -479,9 +481,7 @@ public class GCManager : MonoBehaviour {
 	}
 	IEnumerator CheckSession () {
 		MakeCall (APICall.None);
-		WWWForm form = new WWWForm ();
-		form.AddField ("currency", GCUserDetails.GetInstance ().GetCurrencySpent());
-		WWW www = new WWW (mainUrl + "/games/" + app_key +  "/users/" + gc_token + "/spend_currency?app_token=" + app_token , form);
+		WWW www = new WWW (mainUrl + "/games/" + app_key +  "/users/" + gc_token + "/?app_token=" + app_token);
 		yield return www;
 		if (www.isDone && www.error == null) {
 			GCJSONObjects jObj = new GCJSONObjects(www.text);
@@ -727,9 +727,9 @@ public class GCManager : MonoBehaviour {
 		form.AddField ("tally[minutesPlayed]", GCUserDetails.GetInstance().GetMinutes());
 		form.AddField ("tally[dollarsSpent]", GCUserDetails.GetInstance().GetDollars());
 		WWW www = new WWW (mainUrl + "/games/" + app_key +  "/users/" + gc_token + "/tally?app_token=" + app_token,form);
-		GCUserDetails.GetInstance().ResetTally();
 		yield return (www);
 		if (www.isDone && www.error == null) {
+			GCUserDetails.GetInstance().ResetTally();
 			Debug.Log (www.text);
 			GCInfo.testScrMsg = www.text;
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
@@ -897,6 +897,10 @@ public class GCManager : MonoBehaviour {
 			}
 			wwwList = new WWW[rewardList.Count];
 			_imageCallType = LoadImageCall.RewardListImages;
+		} else {
+			errorMsg = www.error.ToString();
+			errorPopup = true;
+			leaderBoardReady = true;
 		}
 		
 	}
@@ -937,6 +941,10 @@ public class GCManager : MonoBehaviour {
 			}
 			wwwList = new WWW[weeklyList.Count];
 			_imageCallType = LoadImageCall.LeaderWeeklyImages;
+		} else {
+			errorMsg = www.error.ToString();
+			errorPopup = true;
+			leaderBoardReady = true;
 		}
 
 	}
@@ -973,6 +981,10 @@ public class GCManager : MonoBehaviour {
 			}
 			wwwList = new WWW[monthlyList.Count];
 			_imageCallType = LoadImageCall.LeaderMonthlyImages;
+		} else {
+			errorMsg = www.error.ToString();
+			errorPopup = true;
+			leaderBoardReady = true;
 		}
 		
 	}
@@ -1012,6 +1024,10 @@ public class GCManager : MonoBehaviour {
 			}
 			wwwList = new WWW[alltimeList.Count];
 			_imageCallType = LoadImageCall.LeaderAllTimeImages;
+		} else {
+			errorMsg = www.error.ToString();
+			errorPopup = true;
+			leaderBoardReady = true;
 		}
 		
 	}

@@ -138,10 +138,24 @@ public class GameChangerTests : IDisposable
 		go.AddComponent<GCManager>();
 		Until(() => GUI.Drawn("enable network for a better experience"), "network message");
 		Assert.False(GCInfo._internetAvailable);
+		Host.Frame();
+		Tap("ok_on");
+		Assert.False(GUI.Drawn("enable network"));
 		var www = new WWW("https://api.example/v1/games?app_token=");
 		Assert.True(www.isDone);
 		Assert.Contains("api.example", www.error);
 		Assert.Equal(0f, www.progress);
+	}
+
+	[Fact]
+	public void V2_TimedOutRequest_ShowsThePopup_AndOKClosesIt()
+	{
+		Manager();
+		GCManager.errorMsg = "The request timed out";
+		Static(typeof(GCManager), "errorPopup", true);
+		Until(() => GUI.Drawn("timed out"), "popup");
+		Tap("ok_on");
+		Until(() => GUI.Drawn("Not now_off"), "main page");
 	}
 
 	[Fact]
@@ -258,6 +272,17 @@ public class GameChangerTests : IDisposable
 	}
 
 	[Fact]
+	public void V3_Leaderboard_RequestFails_ShowsTheErrorThenTheBoardWithItsOK()
+	{
+		Manager();
+		WWW.HostMap["api.example"] = "127.0.0.1:1";
+		GCManager.GoToPage(GCManager.PageName.LeaderBoard_Page);
+		Until(() => GUI.Drawn("127.0.0.1:1"), "error popup");
+		Tap("ok_on");
+		Until(() => GUI.Drawn("WEEKLY") && GUI.Drawn("ok_off"), "board with its OK");
+	}
+
+	[Fact]
 	public void V1_NewBestScore_ReachesTheServer_AndRankOpensTheLeaderboardWithNguiInputOff()
 	{
 		User("ann", "secret", "ann@mail.example");
@@ -307,6 +332,20 @@ public class GameChangerTests : IDisposable
 		Until(() => GCUserDetails.GetInstance().gcNewPoints == "5", "tally answer");
 		Assert.Equal("5", GCUserDetails.GetInstance().gcPoints);
 		Assert.Equal(5, ann.Points);
+	}
+
+	[Fact]
+	public void V4_TallyFails_ThePointsGoWithTheNextTally()
+	{
+		var ann = User("ann", "secret", "ann@mail.example");
+		TestScreen("ann", "secret");
+		WWW.HostMap["api.example"] = "127.0.0.1:1";
+		GCManager.TallyUpGCPoints(500, 0f, 0f);
+		Until(() => GUI.Drawn("127.0.0.1:1"), "error popup");
+		WWW.HostMap["api.example"] = "127.0.0.1:" + port;
+		GCManager.TallyUpGCPoints(200, 0f, 0f);
+		Until(() => GCUserDetails.GetInstance().gcNewPoints != "0", "tally answer");
+		Assert.Equal(7, ann.Points);
 	}
 
 	// The test screen: logged in through its own fields and button.
@@ -366,12 +405,16 @@ public class GameChangerTests : IDisposable
 	{
 		var ann = User("ann", "secret", "ann@mail.example");
 		ann.Points = 12;
+		ann.Currency = 40;
 		PlayerPrefs.SetString("GCUserName", "ann");
 		PlayerPrefs.SetString("GCPassword", ann.Token);
+		PlayerPrefs.SetInt("GameCurrencySpent", 5);
 		PlayerPrefs.Save();
 		Host.Reset(dir);
 		Manager();
 		Assert.True(GCManager.singleSignOn);
+		// The check spends nothing.
+		Assert.Equal(40, ann.Currency);
 		Until(() => GCUserDetails.GetInstance().gcPoints == "12", "user details");
 		Tap("ann");
 		Assert.True(GCUserDetails.GetInstance().isLoggedIn);
