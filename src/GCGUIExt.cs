@@ -203,8 +203,8 @@ public class GCGUIExt : ScriptableObject
 			style.normal.background = Resources.Load("toggleOn") as Texture2D;
 		else
 			style.normal.background = Resources.Load("toggleOff") as Texture2D;
-		GUI.Toggle (drawRect2, reply, " ", style);
-		return CheckHit (drawRect1);
+		bool toggled = GUI.Toggle (drawRect2, reply, " ", style) != reply;
+		return toggled || CheckHit (drawRect1);
 	}
 
 	public static bool ButtonSmall(Rect drawRect,string name,GUIStyle style)
@@ -270,7 +270,7 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = " ";
+		string reply = name;
 		if(area.Contains(drawRect1.center))
 			return GUI.TextArea(drawRect1 ,name,style);
 		else
@@ -306,7 +306,7 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 		
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = " ";
+		string reply = name;
 		if(area.Contains(drawRect1.center))
         return GUI.PasswordField(drawRect1,name,'*',style);
 		else
@@ -343,7 +343,7 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 		
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = " ";
+		string reply = name;
 		if(area.Contains(drawRect1.center))
 			return GUI.TextArea(drawRect1 ,name,style);
 		else
@@ -355,7 +355,7 @@ public class GCGUIExt : ScriptableObject
 		Vector2 mousePos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 				
 				if(area.Contains(mousePos))
-				if(Input.GetMouseButtonUp(0))
+				if(Input.GetMouseButtonUp(0) && Event.current.type == EventType.Repaint)
 					return true;
 				
 		return false;

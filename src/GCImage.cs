@@ -26,6 +26,7 @@ public class GCImage :ScriptableObject
 	private Vector2 _rotationPoint;		// point of rotation of the image
 	private bool _isColored;			// true if the color member is to be used
 	private Rect _clipAreaRect;			// the rectangle area where the image is to be cliped.
+	private bool _isClipped;			// true once SetClipArea has set the clip area
 	
 	//Referance Height and Width of the device
 	private float ORIGINAL_WIDTH		= 768f;
@@ -43,8 +44,8 @@ public class GCImage :ScriptableObject
 	bool _isVisible=true;
 	public int id;
 	/// <summary>
-	/// Set by SetRotationAngle; nothing in this class sets it back to false. DrawGUI rotates only
-	/// while it is true.
+	/// Set by SetRotationAngle and cleared by SetRotate: while it is true DrawGUI rotates about the
+	/// centre, otherwise about the pivot SetRotate stored.
 	/// </summary>
 	private bool _rotateAroundCenter = false ;
 	
@@ -54,7 +55,7 @@ public class GCImage :ScriptableObject
 	public void Init (string path, bool isAccordingToAspectRatio = false)
 	{
 		
-		// The sizing below reads the texture's width, so the path must name an existing Texture2D.
+		// The sizing below reads the texture's width, so it is skipped when the path names no Texture2D.
 		_actualTexture	= (Texture2D)Resources.Load(path);
 		
 		_angle				= 0f;
@@ -64,10 +65,13 @@ public class GCImage :ScriptableObject
 		
 		
 		
+		if(!_actualTexture){
+			Debug.Log("Failed to load texture");
+		}
 		// Aspect mode scales both sides by one factor and keeps proportions; otherwise each axis
 		// is scaled on its own. On a 1080x1920 screen, a 100x50 texture stretches to 140.6x93.75,
 		// but in aspect mode (1080/768 = 1.40625) it becomes 140.6x70.3.
-		if( isAccordingToAspectRatio )
+		else if( isAccordingToAspectRatio )
 		{
 			float commonMultiplier = CalculateCommonMultiplier();
 			
@@ -80,11 +84,6 @@ public class GCImage :ScriptableObject
 			_drawArea.width		= Screen.width* ((float)_actualTexture.width/ORIGINAL_WIDTH);
 			_drawArea.height	= Screen.height* ((float)_actualTexture.height/ORIGINAL_HEIGHT);
 			}
-		
-
-		if(!_actualTexture){
-			Debug.Log("Failed to load texture");
-		}			
 	}
 	
 	/// <summary>
@@ -99,7 +98,10 @@ public class GCImage :ScriptableObject
 		_drawArea.x			= 0f ;
 		_drawArea.y			= 0f;
 		
-		if( isAccordingToAspectRatio )
+		if(!_actualTexture){
+			Debug.Log("Failed to load texture");
+		}
+		else if( isAccordingToAspectRatio )
 		{
 			float commonMultiplier = CalculateCommonMultiplier();
 			
@@ -112,11 +114,6 @@ public class GCImage :ScriptableObject
 			_drawArea.width		= Screen.width* ((float)_actualTexture.width/ORIGINAL_WIDTH);
 			_drawArea.height	= Screen.height* ((float)_actualTexture.height/ORIGINAL_HEIGHT);
 			}
-		
-		
-		if(!_actualTexture){
-			Debug.Log("Failed to load texture");
-		}			
 	}
 	
 	/// <summary>
@@ -160,7 +157,10 @@ public class GCImage :ScriptableObject
 		_drawArea.y			= Screen.height* (y/ORIGINAL_HEIGHT);
 		
 
-		if( isAccordingToAspectRatio )
+		if( _actualTexture == null){
+			Debug.Log("Failed to load texture");
+		}
+		else if( isAccordingToAspectRatio )
 		{
 			float commonMultiplier = CalculateCommonMultiplier();
 			
@@ -175,11 +175,6 @@ public class GCImage :ScriptableObject
 			}
 		
 		_angle				= 0f;
-		
-		
-		if( _actualTexture == null){
-			Debug.Log("Failed to load texture");
-		}	
 	}
 	
 	public void Init (Texture2D texture, Rect rectangle, bool isAccordingToAspectRatio = false) //Adding rect for image position and width/height
@@ -276,19 +271,19 @@ public class GCImage :ScriptableObject
 			{
 				
 				// The pivot is recomputed on every draw from the current rectangle, so moving or
-				// resizing the image keeps it turning about its centre. This also overwrites any
-				// pivot stored by SetRotate.
+				// resizing the image keeps it turning about its centre.
 				_rotationPoint.x=_drawArea.x+(_drawArea.width/2);
 				_rotationPoint.y=_drawArea.y+(_drawArea.height/2);
-				GUIUtility.RotateAroundPivot( _angle, _rotationPoint );
 			}
+			GUIUtility.RotateAroundPivot( _angle, _rotationPoint );
 			
 			
 			// GUI.color is reset to white after drawing, so a tint set by the caller before this
 			// call is not restored.
 			if( _isColored ) GUI.color=_color;
 
-			GUI.DrawTexture(_drawArea, _actualTexture);
+			if( _isClipped ) ClipImage(_clipAreaRect);
+			else GUI.DrawTexture(_drawArea, _actualTexture);
 			
 			_prevTexture=_actualTexture;
 
@@ -316,6 +311,7 @@ public class GCImage :ScriptableObject
 				
 			_angle = angle ;
 			_rotationPoint = position ;
+			_rotateAroundCenter = false;
 			
 			
 
@@ -346,7 +342,8 @@ public class GCImage :ScriptableObject
 	//Clipping
 	public void SetClipArea(Rect clipArea,bool isAccordingScreenCoords=false)
 	{
-		// The stored rectangle is used by ClipImage.
+		// The stored rectangle is used by ClipImage, which DrawGUI calls from now on.
+		_isClipped = true;
 		if(!isAccordingScreenCoords){
 			_clipAreaRect.x			= Screen.width*(clipArea.x/ORIGINAL_WIDTH);
 			_clipAreaRect.y			= Screen.height* (clipArea.y/ORIGINAL_HEIGHT);
@@ -363,7 +360,7 @@ public class GCImage :ScriptableObject
 	/// Draws only the part of _drawArea inside the clip rectangle. The width and height locals hold
 	/// the right and bottom edges, and texture coordinates start at the bottom left. For example,
 	/// draw area (0,0,100,100) with clip (50,0,100,80) gives the screen rect (50,0,50,80) and UV
-	/// (0.5,0.2,0.5,0.8), since the clipped bottom makes texYPos 1 - 0.8.
+	/// (0.5,0.2,0.5,0.8), since the 20 clipped off the bottom make texYPos 20/100.
 	/// </summary>
 	private void ClipImage(Rect clipAreaRect)
 	{
@@ -400,7 +397,7 @@ public class GCImage :ScriptableObject
 			}
 			
 			if(_drawArea.y + _drawArea.height > clipAreaRect.y + clipAreaRect.height){
-				texYPos = 1.0f - texProportionHeight;
+				texYPos = (_drawArea.y + _drawArea.height - (clipAreaRect.y + clipAreaRect.height))/_drawArea.height;
 			}
 			GUI.DrawTextureWithTexCoords(new Rect(xPos, yPos, width - xPos, height - yPos), _actualTexture, new Rect(texXPos, texYPos, texProportionWidth, texProportionHeight));
 			

@@ -246,14 +246,15 @@ public static int  Notification(){
 				GCGUIExt.LabelSmall(new Rect(150,730,500,300),string.Empty,GCInfo._text);
 				
 				_notifStyle.normal.background=_notifImage;
-				// In portrait, the image width is capped at the canvas width and the rectangle is
-				// centred. For example, a 1000x600 image on 800x1280 gives width 800 and xOffset
-				// 0, so the rect is (0, 340, 800, 600). Tapping it opens _notifyURL.
+				// In portrait, the image width is capped at the canvas width, the height shrinks by
+				// the same factor and the rectangle is centred. For example, a 1000x600 image on
+				// 800x1280 gives width 800 and xOffset 120, so the rect is (0, 400, 800, 480).
+				// Tapping it opens _notifyURL.
 				float width = _notifImage.width;
 				float xOffset=0;	
 				if( width > MAX_WIDTH){
+					xOffset=_notifImage.height-_notifImage.height*MAX_WIDTH/width;
 					width = MAX_WIDTH;
-					xOffset=width-MAX_WIDTH;
 				}
 				Rect btnrect = new Rect((MAX_WIDTH-(width))/2,( MAX_HEIGHT-(_notifImage.height-xOffset))/2,width, _notifImage.height-xOffset);
 				
@@ -276,8 +277,8 @@ public static int  Notification(){
 				float height = _notifImage.height;
 				float yOffset=0;	
 				if( height > MAX_HEIGHT){
+					yOffset=_notifImage.width-_notifImage.width*MAX_HEIGHT/height;
 					height = MAX_HEIGHT;
-					yOffset=height-MAX_HEIGHT;
 				}
 				Rect btnrect = new Rect((MAX_WIDTH-(_notifImage.width-yOffset))/2,( MAX_HEIGHT-(height))/2,_notifImage.width-yOffset, height);
 				
@@ -321,8 +322,8 @@ public static int  Notification(){
 				float width = _notifImage.width;
 				float xOffset=0;	
 				if( width > MAX_WIDTH){
+					xOffset=_notifImage.height-_notifImage.height*MAX_WIDTH/width;
 					width = MAX_WIDTH;
-					xOffset=width-MAX_WIDTH;
 				}
 				Rect btnrect = new Rect((MAX_WIDTH-(width))/2,( MAX_HEIGHT-(_notifImage.height-xOffset))/2,width, _notifImage.height-xOffset);
 				
@@ -343,8 +344,8 @@ public static int  Notification(){
 				float height = _notifImage.height;
 				float yOffset=0;	
 				if( height > MAX_HEIGHT){
+					yOffset=_notifImage.width-_notifImage.width*MAX_HEIGHT/height;
 					height = MAX_HEIGHT;
-					yOffset=height-MAX_HEIGHT;
 				}
 				Rect btnrect = new Rect((MAX_WIDTH-(_notifImage.width-yOffset))/2,( MAX_HEIGHT-(height))/2,_notifImage.width-yOffset, height);
 				
@@ -405,12 +406,12 @@ public static int  Notification(){
 	
 	
 	/// <summary>
-	/// A screen strictly taller than wide gets the 800x1280 canvas; every other screen gets
-	/// 1280x800.
+	/// A screen at least as tall as wide, which Start marks portrait, gets the 800x1280 canvas; a
+	/// wider one gets 1280x800.
 	/// </summary>
 	public static void SetMaxValue(){
 		
-		if(Screen.width<Screen.height){
+		if(Screen.width<=Screen.height){
 			GCInfo.MAX_WIDTH= 800;
 			GCInfo.MAX_HEIGHT= 1280;
 			

@@ -227,6 +227,7 @@ public class GCLeaderBoard : ScriptableObject
 			monthlyList  = new List<LBItem>();
 			weeklyList 	 = new List<LBItem>();
 			cList		 = new List<LBItem>();
+			itemList	 = new List<LBItem>();
 			
 			scrollPosition.y = 0;
 			
@@ -546,15 +547,16 @@ public class GCLeaderBoard : ScriptableObject
 		panelTemplate = GCInfo.Converter(panelRect);
 		foreach (Touch touch in Input.touches)
 		{
-			if(panelTemplate.Contains(touch.position))
+			if(panelTemplate.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)) || touch.phase == TouchPhase.Ended)
 			{
 				if (touch.phase == TouchPhase.Began)
 				{
 					_autoSlide 	= false;
+					diff		= 0;
 					_Y			= Screen.height - touch.position.y;
 				}
 				
-				if (touch.phase == TouchPhase.Moved)
+				if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 	            {
 	                diff = Screen.height - touch.position.y - _Y;
 	                _Y = Screen.height - touch.position.y;
@@ -566,6 +568,10 @@ public class GCLeaderBoard : ScriptableObject
 	                if((int)_speed != 0)
 	                {
 	                	_autoSlide = true;
+	                }
+	                else
+	                {
+	                	diff = 0;
 	                }
 	            }
 			}

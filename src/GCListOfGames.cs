@@ -213,10 +213,11 @@ public class GCListOfGames : ScriptableObject {
 			 if(touch.phase == TouchPhase.Began)
 			 {
 			 	_autoSlide=false;
+			 	diff=0;
 			 	_Y=Screen.height -touch.position.y;
 			 }
 	
-			 else if(touch.phase==TouchPhase.Moved)
+			 else if(touch.phase==TouchPhase.Moved || touch.phase==TouchPhase.Stationary)
 			 {
 			 	
 			 	diff= Screen.height -touch.position.y-_Y;
@@ -231,6 +232,8 @@ public class GCListOfGames : ScriptableObject {
 					{
 						_autoSlide=true;
 					}
+					else
+						diff=0;
 					
 			 	}
 			}
@@ -286,7 +289,7 @@ public class GCListOfGames : ScriptableObject {
 			
 			if(gameList.Count > 0)
 			{
-				scrollEndRect= new Rect(scrollRect.x,scrollRect.y-10,scrollRect.width-45,gameList[gameList.Count-1].itemPos.y*0.90f);
+				scrollEndRect= new Rect(scrollRect.x,scrollRect.y-10,scrollRect.width-45,gameList[gameList.Count-1].itemPos.y+gameList[gameList.Count-1].itemPos.height);
 			}
 			
 			skipButton= new GUIStyle();

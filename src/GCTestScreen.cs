@@ -73,30 +73,30 @@ public class GCTestScreen : ScriptableObject
                 tallyScore = GCGUIExt.TextAreaLabled(new Rect(40, 390, 300, 50), tallyScore, "Tally Score", fields);
                 minutes = GCGUIExt.TextAreaLabled(new Rect(40, 450, 300, 50), minutes, "minutes", fields);
                 dollars = GCGUIExt.TextAreaLabled(new Rect(40, 510, 300, 50), dollars, "$ spent", fields);
-                if (GCGUIExt.Button(new Rect(40, 570, 200, 50), "tally", okBtn))
+                if (GCGUIExt.Button(new Rect(40, 570, 200, 50), "tally", okBtn) && int.TryParse(tallyScore, out int tallyValue) && float.TryParse(minutes, out float minutesValue) && float.TryParse(dollars, out float dollarsValue))
                 {
-                    GCManager.TallyUpGCPoints(System.Convert.ToInt32(tallyScore), System.Convert.ToSingle(minutes), System.Convert.ToSingle(dollars));
+                    GCManager.TallyUpGCPoints(tallyValue, minutesValue, dollarsValue);
                 }
                 GCGUIExt.Label(new Rect(40, 650, 300, 50), "Add Currency",textStyle);
                 currency = GCGUIExt.TextAreaLabled(new Rect(40, 690, 300, 50), currency, "Currency", fields);
-                if (GCGUIExt.Button(new Rect(40, 750, 200, 50), "add", okBtn))
+                if (GCGUIExt.Button(new Rect(40, 750, 200, 50), "add", okBtn) && int.TryParse(currency, out int currencyValue))
                 {
-                    GCManager.CurrencyUpdater(System.Convert.ToInt32(currency));
+                    GCManager.CurrencyUpdater(currencyValue);
                 }
 
                 //Submit Score
                 GCGUIExt.Label(new Rect(460, 170, 300, 50), "Submit Score",textStyle);
                 score = GCGUIExt.TextAreaLabled(new Rect(460, 210, 300, 50), score, "Score", fields);
-                if (GCGUIExt.Button(new Rect(460, 280, 200, 40), "submit", okBtn))
+                if (GCGUIExt.Button(new Rect(460, 280, 200, 40), "submit", okBtn) && int.TryParse(score, out int scoreValue))
                 {
-                    GCManager.SetGameScore(System.Convert.ToInt32(score));
+                    GCManager.SetGameScore(scoreValue);
                 }
 
                 GCGUIExt.Label(new Rect(460, 330, 300, 50), "Spend Currency",textStyle);
                 spentcurrency = GCGUIExt.TextAreaLabled(new Rect(460, 370, 300, 50), spentcurrency, "Spend Currency", fields);
-                if (GCGUIExt.Button(new Rect(460, 430, 200, 40), "spend", okBtn))
+                if (GCGUIExt.Button(new Rect(460, 430, 200, 40), "spend", okBtn) && int.TryParse(spentcurrency, out int spendValue))
                 {
-                    GCManager.CurrencySpender(System.Convert.ToInt32(spentcurrency));
+                    GCManager.CurrencySpender(spendValue);
                 }
 
                 GCGUIExt.Label(new Rect(460, 500, 300, 50), "Other Calls", textStyle);
@@ -178,9 +178,9 @@ public class GCTestScreen : ScriptableObject
                 tallyScore = GCGUIExt.TextAreaLabled(new Rect(30, 410, 300, 50), tallyScore, "Tally Score", fields);
                 minutes = GCGUIExt.TextAreaLabled(new Rect(30, 470, 300, 50), minutes, "minutes", fields);
                 dollars = GCGUIExt.TextAreaLabled(new Rect(30, 530, 300, 50), dollars, "$ spent", fields);
-                if (GCGUIExt.Button(new Rect(30, 590, 200, 50), "tally", okBtn))
+                if (GCGUIExt.Button(new Rect(30, 590, 200, 50), "tally", okBtn) && int.TryParse(tallyScore, out int tallyValue) && float.TryParse(minutes, out float minutesValue) && float.TryParse(dollars, out float dollarsValue))
                 {
-                    GCManager.TallyUpGCPoints(System.Convert.ToInt32(tallyScore), System.Convert.ToSingle(minutes), System.Convert.ToSingle(dollars));
+                    GCManager.TallyUpGCPoints(tallyValue, minutesValue, dollarsValue);
                 }
 
 
@@ -203,25 +203,25 @@ public class GCTestScreen : ScriptableObject
                 //Submit Score
                 GCGUIExt.Label(new Rect(400, 140, 300, 50), "Submit Score", textStyle);
                 score = GCGUIExt.TextAreaLabled(new Rect(400, 190, 300, 50), score, "Score", fields);
-                if (GCGUIExt.Button(new Rect(400, 250, 200, 40), "submit", okBtn))
+                if (GCGUIExt.Button(new Rect(400, 250, 200, 40), "submit", okBtn) && int.TryParse(score, out int scoreValue))
                 {
-                    GCManager.SetGameScore(System.Convert.ToInt32(score));
+                    GCManager.SetGameScore(scoreValue);
                 }
 
                 GCGUIExt.Label(new Rect(400, 310, 300, 50), "Add Currency", textStyle);
                 currency = GCGUIExt.TextAreaLabled(new Rect(400, 350, 300, 50), currency, "Currency", fields);
-                if (GCGUIExt.Button(new Rect(400, 410, 200, 50), "add", okBtn))
+                if (GCGUIExt.Button(new Rect(400, 410, 200, 50), "add", okBtn) && int.TryParse(currency, out int currencyValue))
                 {
-                    GCManager.CurrencyUpdater(System.Convert.ToInt32(currency));
+                    GCManager.CurrencyUpdater(currencyValue);
                 }
 
 
                 //Spend Score
                 GCGUIExt.Label(new Rect(400, 480, 300, 50), "Spend Currency", textStyle);
                 spentcurrency = GCGUIExt.TextAreaLabled(new Rect(400, 530, 300, 50), spentcurrency, "Spend Currency", fields);
-                if (GCGUIExt.Button(new Rect(400, 590, 200, 50), "spend", okBtn))
+                if (GCGUIExt.Button(new Rect(400, 590, 200, 50), "spend", okBtn) && int.TryParse(spentcurrency, out int spendValue))
                 {
-                    GCManager.CurrencySpender(System.Convert.ToInt32(spentcurrency));
+                    GCManager.CurrencySpender(spendValue);
                 }
 
                 if (GCGUIExt.Button(new Rect(740, 720, 350, 45), "Check Connection", okBtn))

@@ -68,6 +68,13 @@ public class GameChangerTests : IDisposable
 		Host.Frame();
 	}
 
+	// One frame with one finger on the screen (screen coordinates, bottom-left origin).
+	static void Finger(TouchPhase phase, float x, float y)
+	{
+		Input.SetTouches(new Touch { phase = phase, position = new Vector2(x, y) });
+		Host.Frame();
+	}
+
 	GameChangerService.User User(string login, string secret, string email)
 	{
 		var user = new GameChangerService.User { Login = login, Secret = secret, Email = email, Token = Guid.NewGuid().ToString("N") };
@@ -170,6 +177,29 @@ public class GameChangerTests : IDisposable
 	}
 
 	[Fact]
+	public void V2_ListOfGames_StopsScrolling_WhileTheFingerHoldsStill_AndWhenATapStopsAFling()
+	{
+		User("ann", "secret", "ann@mail.example");
+		LogIn("ann", "secret");
+		Until(() => GUI.Drawn("Game 1") && Debug.Logs.Count(l => l.Contains("\"powerups\"")) == 2, "list of games");
+		Func<float> y = () => GUI.Find("Game 1").rect.y;
+		Finger(TouchPhase.Began, 300, 300);
+		Finger(TouchPhase.Moved, 300, 301);
+		Finger(TouchPhase.Stationary, 300, 301);
+		float held = y();
+		Finger(TouchPhase.Stationary, 300, 301);
+		Finger(TouchPhase.Stationary, 300, 301);
+		Assert.Equal(held, y());
+		Finger(TouchPhase.Moved, 300, 302);
+		Finger(TouchPhase.Ended, 300, 302);
+		Finger(TouchPhase.Began, 300, 302);
+		Finger(TouchPhase.Ended, 300, 302);
+		float stopped = y();
+		Host.Run(0.2f);
+		Assert.Equal(stopped, y());
+	}
+
+	[Fact]
 	public void V2_Login_WrongPassword_ShowsThePopup()
 	{
 		User("ann", "secret", "ann@mail.example");
@@ -255,6 +285,25 @@ public class GameChangerTests : IDisposable
 		Assert.Equal(64, GCManager.rewardList[0].itemImage.width);
 		Tap("Reward 500");
 		Assert.Contains("https://store.example/rewards/500", Application.OpenedURLs);
+	}
+
+	[Fact]
+	public void V3_Leaderboard_ADragThatEndsBelowThePanel_StopsScrolling()
+	{
+		var ann = User("ann", "a", "ann@mail.example");
+		Post("/v1/games/jar/users/" + ann.Token + "/submit_score", "gc_score=300");
+		Manager();
+		GCManager.GoToPage(GCManager.PageName.LeaderBoard_Page);
+		Until(() => GUI.Drawn("300") && !GCManager.loading, "weekly board");
+		Finger(TouchPhase.Began, 480, 300);
+		Finger(TouchPhase.Moved, 480, 299);
+		// The finger leaves the panel at the bottom of the screen and lifts there.
+		Finger(TouchPhase.Moved, 480, 5);
+		Finger(TouchPhase.Ended, 480, 5);
+		Host.Run(1f);
+		float end = GUI.Find("ann").rect.y;
+		Host.Run(0.2f);
+		Assert.Equal(end, GUI.Find("ann").rect.y);
 	}
 
 	[Fact]
@@ -436,4 +485,45 @@ public class GameChangerTests : IDisposable
 		Assert.Equal("null", read("not json", "authOK"));
 		Assert.Equal("null", read("{}", "total"));
 	}
+
+	[Fact]
+	public void Fault_TextAndPasswordFields_ScrolledOffScreen_KeepTheirText()
+	{
+		GCInfo.SetMaxValue();
+		Rect below = new Rect(0, 5000, 300, 50);
+		Assert.Equal("ann", GCGUIExt.TextArea(below, "ann", new GUIStyle()));
+		Assert.Equal("secret", GCGUIExt.Password(below, "secret", new GUIStyle()));
+		Assert.Equal("note", GCGUIExt.TextAreaSmall(below, "note", new GUIStyle()));
+	}
+
+	[Fact]
+	public void Fault_ToggleButton_ATapOnItsIcon_Counts()
+	{
+		GCInfo.SetMaxValue();
+		int taps = 0;
+		new GameObject("Page").AddComponent<GuiProbe>().Draw = () => taps += GCGUIExt.ToggleButton(new Rect(100, 100, 400, 50), false, "Music", new GUIStyle()) ? 1 : 0;
+		Host.Frame();
+		Tap(" ");
+		Assert.Equal(1, taps);
+	}
+
+	[Fact]
+	public void Fault_GCImage_WithAClipArea_DrawsOnlyThePartInside()
+	{
+		var image = (GCImage)ScriptableObject.CreateInstance(typeof(GCImage));
+		image.Init(new Texture2D(100, 100));
+		image.SetDrawRect(new Rect(0, 0, 100, 100), true);
+		image.SetClipArea(new Rect(50, 0, 100, 80), true);
+		new GameObject("Page").AddComponent<GuiProbe>().Draw = image.DrawGUI;
+		Host.Frame();
+		Assert.Equal(new Rect(50, 0, 50, 80), GUI.LastFrame.Single(r => r.kind == "Texture").rect);
+	}
+}
+
+// Runs what a test gives it in the frame's GUI pass, as a page's OnGUI would.
+public class GuiProbe : MonoBehaviour
+{
+	public Action Draw;
+
+	void OnGUI() { Draw(); }
 }
