@@ -34,10 +34,10 @@ public class BackgroundSelector : MonoBehaviour
 
 	void OnBackgroundUpdated()
 	{
-		List<Item> backgrounds = Inventory.GetItems(Item.Category.Equippable);
+		List<Item> equippables = Inventory.GetItems(Item.Category.Equippable);
 
 		EquippableItem current = null;
-		foreach (Item item in backgrounds) {
+		foreach (Item item in equippables) {
 			if ((current = (EquippableItem)item).Equipped)
 				break;
 		}

@@ -44,7 +44,7 @@ public class DragObject : MonoBehaviour {
     bool dragValid = true, firstDrag = true;
 
     Camera hudCamera;
-    int _cameraLayer;
+    int _cameraLayerMask;
 
     private List<int> _layersToIgnore;
 
@@ -62,7 +62,7 @@ public class DragObject : MonoBehaviour {
 
         // Bit mask with only the named layer's bit set, as Physics.Raycast expects; for example
         // layer 5 gives 32. CollidingWithHud uses it.
-        _cameraLayer = 1 << LayerMask.NameToLayer(cameraLayer);
+        _cameraLayerMask = 1 << LayerMask.NameToLayer(cameraLayer);
 
         // Removed again in OnDestroy so a destroyed object is not called on reset.
         GameCycle.OnGameReset += OnGameReset;
@@ -247,7 +247,7 @@ public class DragObject : MonoBehaviour {
     {
         // Casts through the HUD camera against only the HUD layer, so world objects never count as
         // HUD hits.
-        return Physics.Raycast(hudCamera.ScreenPointToRay(position), Mathf.Infinity, _cameraLayer);
+        return Physics.Raycast(hudCamera.ScreenPointToRay(position), Mathf.Infinity, _cameraLayerMask);
     }
 
     /// <summary>

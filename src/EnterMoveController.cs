@@ -14,9 +14,9 @@ public class EnterMoveController : MonoBehaviour {
 	void OnEnable()
 	{
 		// The even or odd test on 0..99 gives a 50/50 choice of side.
-		bool left = Random.Range(0, 100) % 2 == 0;
-		motor.cachedTransform.position = left ? this.left.position + 2 * Vector3.left : this.right.position + 2 * Vector3.right;
-		motor.MovementDirection = left ? Vector3.right : Vector3.left;
+		bool enterFromLeft = Random.Range(0, 100) % 2 == 0;
+		motor.cachedTransform.position = enterFromLeft ? this.left.position + 2 * Vector3.left : this.right.position + 2 * Vector3.right;
+		motor.MovementDirection = enterFromLeft ? Vector3.right : Vector3.left;
 		motor.Walk();
 		enabled = false;
 	}
