@@ -119,13 +119,13 @@ public class ContentStack : MonoBehaviour
             Show(screens[index], accumulative);
     }
 
-    void Show(ContentController t, bool accumulative)
+    void Show(ContentController screen, bool accumulative)
     {
         string oldScreen = string.Empty;
 
         if (stack.Count > 0 && !accumulative)
         {
-            if (stack.Peek() == t)
+            if (stack.Peek() == screen)
                 return;
 
             oldScreen = Peek().name;
@@ -133,36 +133,36 @@ public class ContentStack : MonoBehaviour
             Peek().Deactivate();
         }
 
-        Push(t);
-        t.Activate();
+        Push(screen);
+        screen.Activate();
 
         if (OnScreenChanged != null)
-            OnScreenChanged(oldScreen, t.name);
+            OnScreenChanged(oldScreen, screen.name);
         if (OnScreenChangedStack != null)
-            OnScreenChangedStack(this, t.name);
+            OnScreenChangedStack(this, screen.name);
     }
 
-    void Push(ContentController t)
+    void Push(ContentController screen)
     {
-        if (stack.Count > 0 && t == Peek())
+        if (stack.Count > 0 && screen == Peek())
             return;
 
-        if (!stack.Contains(t))
+        if (!stack.Contains(screen))
         {
-            stack.Push(t);
+            stack.Push(screen);
             return;
         }
 
         ContentController tab = Pop();
 
-        while (tab != t && tab != null)
+        while (tab != screen && tab != null)
         {
             tab.Deactivate();
             tab = Pop();
         }
 
-        if (tab == t)
-            stack.Push(t);
+        if (tab == screen)
+            stack.Push(screen);
     }
 
     ContentController Peek()
