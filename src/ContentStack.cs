@@ -101,8 +101,7 @@ public class ContentStack : MonoBehaviour
         if (mainScreen == Peek())
             return;
 
-        ContentController t = Pop();
-        t.Deactivate();
+        Pop().Deactivate();
 
         if (!Peek().gameObject.active)
             Peek().Activate();
