@@ -13,7 +13,7 @@ public class FitToScreenSize : MonoBehaviour
     //------------------------/
     void Awake()
     {
-        float value = ((float)Screen.width / (float)Screen.height) / 0.5625f;
+        float value = ((float)Screen.width / Screen.height) / 0.5625f;
         Vector3 scale = new Vector3(value, value, 1f);
 
         transform.localScale = scale;
