@@ -203,7 +203,7 @@ public class FXManager : MonoBehaviour
 		PlayFX("eat");
 	}
 	
-	void OnPlayerDrink(Bottle obj)
+	void OnPlayerDrink(Bottle bottle)
 	{
 		PlayFX("drink");
 	}
@@ -218,7 +218,7 @@ public class FXManager : MonoBehaviour
 		PlayFX("combo");
 	}
 	
-	void OnCoinCollected(int num)
+	void OnCoinCollected(int coins)
 	{
 		PlayFX("coins");
 	}
