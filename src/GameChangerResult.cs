@@ -4,7 +4,7 @@ public class GameChangerResult : MonoBehaviour
 {
     public UILabel valueLabel;
 
-    private GCUserDetails instance;
+    private GCUserDetails userDetails;
     private string points;
 
     private float lastTime;
@@ -16,7 +16,7 @@ public class GameChangerResult : MonoBehaviour
 
         lastTime++;
 
-        points = instance.gcNewPoints;
+        points = userDetails.gcNewPoints;
         valueLabel.text = points;
     }
 
@@ -24,9 +24,9 @@ public class GameChangerResult : MonoBehaviour
     {
         gameObject.SetActiveRecursively(true);
 
-        instance = GCUserDetails.GetInstance();
+        userDetails = GCUserDetails.GetInstance();
 
-        points = instance.gcNewPoints;
+        points = userDetails.gcNewPoints;
         valueLabel.text = points;
 
         lastTime = Time.time;
