@@ -13,7 +13,7 @@ public class GameContentManager : ContentManager {
 	
 	public static event System.Action<bool> OnJumpButton;
 
-	public static System.Delegate[] JumpS() {
+	public static System.Delegate[] JumpButtonHandlers() {
 		return OnJumpButton != null ? OnJumpButton.GetInvocationList() : new System.Delegate[0];
 	}
 
