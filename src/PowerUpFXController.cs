@@ -53,15 +53,15 @@ public class PowerUpFXController : MonoBehaviour {
 		gold.active = false;
 	}
 
-	void OnBottleEffectBegan(Bottle _bottle)
+	void OnBottleEffectBegan(Bottle bottle)
 	{
-		if (_bottle.type == Bottle.Kind.ColdDrink) {
+		if (bottle.type == Bottle.Kind.ColdDrink) {
 
 			frozenMaterial.color = new Color (1, 1, 1, 0);
 			frozen.active = true;
 			iTween.ColorTo(frozen, iTween.Hash("name", "frozen", "a", 1f, "time", timeToFade)); // fade in to 1
 
-		} else if (_bottle.type == Bottle.Kind.EnergyDrink) {
+		} else if (bottle.type == Bottle.Kind.EnergyDrink) {
 
 			goldMaterial.color = new Color (1, 0, 1, 0);
 			gold.active = true;
@@ -75,9 +75,9 @@ public class PowerUpFXController : MonoBehaviour {
 		}
 	}
 
-	void OnBottleEffectEnded(Bottle _bottle)
+	void OnBottleEffectEnded(Bottle bottle)
 	{
-		if (_bottle.type == Bottle.Kind.ColdDrink) {
+		if (bottle.type == Bottle.Kind.ColdDrink) {
 
 			iTween.ColorTo(frozen, iTween.Hash("name", "frozen", "a", 0f, "time", timeToFade,
 				"oncompletetarget", gameObject, "oncomplete", "OnFrozenFadeOutCompleted")); // fade out to 0

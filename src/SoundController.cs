@@ -214,9 +214,9 @@ public class SoundController : MonoBehaviour
 		stopWalkingSound();
 	}
 	
-	void HandleScreenManagerOnScreenChanged (string obj)
+	void HandleScreenManagerOnScreenChanged (string screen)
 	{
-		if(obj == "mainmenu") 
+		if(screen == "mainmenu") 
 			playMusic("menu");
 	}
 	
@@ -237,7 +237,7 @@ public class SoundController : MonoBehaviour
 		startRunningSound();
 	}
 	
-	void OnPlayerEat(Food obj, bool obj2)
+	void OnPlayerEat(Food food, bool isFavourite)
 	{
 		playFX("eat");
 	}
@@ -252,7 +252,7 @@ public class SoundController : MonoBehaviour
 		playFX("combo");
 	}
 	
-	void OnCoinCollected(int obj) 
+	void OnCoinCollected(int coins) 
 	{
 		playFX("coins");
 	}
