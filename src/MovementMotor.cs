@@ -128,11 +128,11 @@ public class MovementMotor : MonoBehaviour
 
 	public bool IsForward()
 	{
-		Vector3 f = movementDirection * speed;
-		Vector3 r = rigidbody.velocity;
+		Vector3 intended = movementDirection * speed;
+		Vector3 velocity = rigidbody.velocity;
 		// Needs a rigidbody. The result is true unless the velocity points against the intended
 		// direction; a zero vector normalizes to zero, giving a dot of 0 and so true.
-		return Vector3.Dot(f.normalized, r.normalized) >= 0;
+		return Vector3.Dot(intended.normalized, velocity.normalized) >= 0;
 	}
 
 	public void Run()
