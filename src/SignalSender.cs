@@ -12,10 +12,8 @@ public class SignalSender {
   bool hasFired;
 
   public SignalSender(GameObject go, bool onlyOnce) {
-    var receiverItem = new ReceiverItem(go);
-    
     receivers = new ReceiverItem[1];
-    receivers[0] = receiverItem;
+    receivers[0] = new ReceiverItem(go);
     
     this.onlyOnce = onlyOnce;
   }
