@@ -50,14 +50,14 @@ public class UICurrentMissionsManager : MonoBehaviour {
 		
 		List<Mission> activeMissions = MissionManager.ActiveMissions;
 
-		List<Mission> allSucceededMissions = MissionManager.AllMissions;
+		List<Mission> allMissions = MissionManager.AllMissions;
 		
 		int countCompleted = 0;
-		foreach(Mission mission in allSucceededMissions)
+		foreach(Mission mission in allMissions)
 			if(mission.Completed)
 				countCompleted++;
 
-		totalMissions.text = countCompleted + "/" + allSucceededMissions.Count;
+		totalMissions.text = countCompleted + "/" + allMissions.Count;
 		
 		for(i = 0; i < activeMissions.Count; i++) {
 			missions[i].Mission = activeMissions[i];

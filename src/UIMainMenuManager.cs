@@ -26,9 +26,9 @@ public class UIMainMenuManager : MonoBehaviour {
 	private void ShowFirstScreen(){
 		int i = 0;
 
-		List<Mission> temp = MissionManager.ActiveMissions;
-		for (i = 0; i < temp.Count; i++)
-			missions[i].Mission = temp[i];
+		List<Mission> activeMissions = MissionManager.ActiveMissions;
+		for (i = 0; i < activeMissions.Count; i++)
+			missions[i].Mission = activeMissions[i];
 		
 		for (; i < missions.Count; i++)
 			missions[i].HideMission();

@@ -22,9 +22,9 @@ public class UIPauseManager : MonoBehaviour {
 		if (gameObject != go)
 			return;
 
-		List<Mission> temp = GameManager.Missions;
-		for (int i = 0; i < temp.Count; i++)
-			missions[i].Mission = temp[i];
+		List<Mission> gameMissions = GameManager.Missions;
+		for (int i = 0; i < gameMissions.Count; i++)
+			missions[i].Mission = gameMissions[i];
 		
 		fxButton.isOn = FXManager.IsOn();
 		musicButton.isOn = MusicManager.IsOn();	
@@ -69,9 +69,9 @@ public class UIPauseManager : MonoBehaviour {
 		musicButton.isOn = MusicManager.IsOn();
 		
 		int i;
-		List<Mission> temp = GameManager.Missions;
-		for (i = 0; i < temp.Count; i++)
-			missions[i].Mission = temp[i];
+		List<Mission> gameMissions = GameManager.Missions;
+		for (i = 0; i < gameMissions.Count; i++)
+			missions[i].Mission = gameMissions[i];
 		
 		for (; i < missions.Count; i++)
 			missions[i].HideMission();
