@@ -48,11 +48,11 @@ public class UIResultsManager : MonoBehaviour {
 		if (animated)
 			return;
 		
-		foreach (GameObject go2 in skipButtons)
-			go2.SetActiveRecursively(true);
+		foreach (GameObject skipButton in skipButtons)
+			skipButton.SetActiveRecursively(true);
 		
-		foreach (GameObject go2 in buttons)
-			go2.SetActiveRecursively(false);
+		foreach (GameObject button in buttons)
+			button.SetActiveRecursively(false);
 		
 		Time.timeScale = 1;
 		
@@ -87,11 +87,11 @@ public class UIResultsManager : MonoBehaviour {
 		{
 			string title = "Warning";
 			string message = "You must be logged in to acquire GameChange points. Would you like to log in?";
-			List<Popup.Button> buttons = new List<Popup.Button>();
-			buttons.Add(new Popup.Button("Yes", Confirmed));
-				buttons.Add(new Popup.Button("No", Canceled));
+			List<Popup.Button> popupButtons = new List<Popup.Button>();
+			popupButtons.Add(new Popup.Button("Yes", Confirmed));
+				popupButtons.Add(new Popup.Button("No", Canceled));
 			
-			Popup.ShowMessage(title, message, buttons);
+			Popup.ShowMessage(title, message, popupButtons);
 						Profile.FirstNotification = false;
 			Time.timeScale = 0.0f;	
 
