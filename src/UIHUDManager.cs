@@ -177,9 +177,9 @@ public class UIHUDManager : MonoBehaviour {
 		energy.sliderValue = newValue;
 	}
 	
-	private void OnCollectableAlmostCompleted(Collectable completed, int remaining){
+	private void OnCollectableAlmostCompleted(Collectable collectable, int remaining){
 		if (!pointsToCollectableBar.active){
-			collectableIcon.spriteName = completed.Icon;
+			collectableIcon.spriteName = collectable.Icon;
 			pointsToCollectableBar.SetActiveRecursively(true);
 		}
 		pointsToCollectable.text = remaining.ToString();

@@ -28,8 +28,8 @@ public class VelocityMovement : MonoBehaviour
 		if (parent) parent.OnVelocityChanged -= OnVelocityChanged;
 	}
 	
-	private void OnVelocityChanged (float percent)
+	private void OnVelocityChanged (float ratio)
 	{
-		rigidbody.velocity = rigidbody.velocity * percent;
+		rigidbody.velocity = rigidbody.velocity * ratio;
 	}
 }
