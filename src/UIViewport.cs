@@ -50,12 +50,12 @@ public class UIViewport : MonoBehaviour
 			Rect rect = new Rect(p0.x / Screen.width, p1.y / Screen.height, (p1.x - p0.x) / Screen.width, (p0.y - p1.y) / Screen.height);
 			// With fullSize 1 and that height 0.6, orthographicSize becomes 0.6, scaling the view
 			// with the viewport's share of the screen.
-			float FOV = fullSize * rect.height;
+			float size = fullSize * rect.height;
 			
 			if (rect != mCam.rect) mCam.rect = rect;
 
-			if (mCam.orthographicSize != FOV)
-				mCam.orthographicSize = FOV;
+			if (mCam.orthographicSize != size)
+				mCam.orthographicSize = size;
 		}
 	}
 }
