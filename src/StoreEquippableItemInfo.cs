@@ -44,7 +44,7 @@ public class StoreEquippableItemInfo : MonoBehaviour
         }
     }
 
-    public UIStoreManager _Store {
+    public UIStoreManager Store {
         get { return store; }
         set { store = value; }
     }

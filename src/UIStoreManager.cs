@@ -267,7 +267,7 @@ public class UIStoreManager : MonoBehaviour {
 		GameObject go = equippableItemFactory.Create();
 		StoreEquippableItemInfo info = go.GetComponent<StoreEquippableItemInfo>();
 		
-		info._Store = this;
+		info.Store = this;
 		info.Item = item;
 		
 		if (selectedTab != Item.Category.Equippable)
