@@ -51,8 +51,6 @@ public class StoreEquippableItemInfo : MonoBehaviour
 
     void OnEnable()
     {
-        EquippableItem item = (EquippableItem) Item;
-
         if (!item)
             return;
 
