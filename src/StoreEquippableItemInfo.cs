@@ -44,15 +44,13 @@ public class StoreEquippableItemInfo : MonoBehaviour
         }
     }
 
-    public UIStoreManager _Store {
+    public UIStoreManager Store {
         get { return store; }
         set { store = value; }
     }
 
     void OnEnable()
     {
-        EquippableItem item = (EquippableItem) Item;
-
         if (!item)
             return;
 
