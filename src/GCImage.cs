@@ -81,8 +81,8 @@ public class GCImage :ScriptableObject
 		
 		else
 		{
-			_drawArea.width		= Screen.width* ((float)_actualTexture.width/ORIGINAL_WIDTH);
-			_drawArea.height	= Screen.height* ((float)_actualTexture.height/ORIGINAL_HEIGHT);
+			_drawArea.width		= Screen.width* (_actualTexture.width/ORIGINAL_WIDTH);
+			_drawArea.height	= Screen.height* (_actualTexture.height/ORIGINAL_HEIGHT);
 			}
 	}
 	
@@ -111,8 +111,8 @@ public class GCImage :ScriptableObject
 		
 		else
 		{
-			_drawArea.width		= Screen.width* ((float)_actualTexture.width/ORIGINAL_WIDTH);
-			_drawArea.height	= Screen.height* ((float)_actualTexture.height/ORIGINAL_HEIGHT);
+			_drawArea.width		= Screen.width* (_actualTexture.width/ORIGINAL_WIDTH);
+			_drawArea.height	= Screen.height* (_actualTexture.height/ORIGINAL_HEIGHT);
 			}
 	}
 	
@@ -170,8 +170,8 @@ public class GCImage :ScriptableObject
 		
 		else
 		{
-			_drawArea.width		= Screen.width* ((float)_actualTexture.width/ORIGINAL_WIDTH);
-			_drawArea.height	= Screen.height* ((float)_actualTexture.height/ORIGINAL_HEIGHT);
+			_drawArea.width		= Screen.width* (_actualTexture.width/ORIGINAL_WIDTH);
+			_drawArea.height	= Screen.height* (_actualTexture.height/ORIGINAL_HEIGHT);
 			}
 		
 		_angle				= 0f;
@@ -535,23 +535,23 @@ public class GCImage :ScriptableObject
 		int screenHeight = Screen.height;
 		
 		float globalAspectRatio = ORIGINAL_WIDTH/ORIGINAL_HEIGHT;
-		float localAspectRatio = (float) screenWidth/ (float) screenHeight;
+		float localAspectRatio = (float) screenWidth/ screenHeight;
 		
 		float commonMultiplier = 1.0f;	// Used to update the width and height
 		
 		if( localAspectRatio > globalAspectRatio )
 		{
-			commonMultiplier = (float)screenHeight/ORIGINAL_HEIGHT;
+			commonMultiplier = screenHeight/ORIGINAL_HEIGHT;
 			return commonMultiplier;
 		}
 		
 		if(localAspectRatio < globalAspectRatio )
 		{
-			commonMultiplier = (float)screenWidth/ORIGINAL_WIDTH;	
+			commonMultiplier = screenWidth/ORIGINAL_WIDTH;	
 		return commonMultiplier;
 		}
 		
-		commonMultiplier = (float)screenWidth/ORIGINAL_WIDTH;
+		commonMultiplier = screenWidth/ORIGINAL_WIDTH;
 		return commonMultiplier;
 		
 		
