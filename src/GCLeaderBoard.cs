@@ -79,7 +79,7 @@ public class GCLeaderBoard : ScriptableObject
 	private List<LBItem>	itemList;
 	private List<LBItem>	allTime;
 	private List<LBItem>	weeklyList;
-	private List<LBItem>	monthlyList;
+	private List<LBItem>	todayList;
 	private List<LBItem>	cList;
 	private List<LBItem>	posList;
 	
@@ -96,7 +96,7 @@ public class GCLeaderBoard : ScriptableObject
 		
 		itemList	 = new List<LBItem>();
 		allTime 	 = new List<LBItem>();
-		monthlyList  = new List<LBItem>();
+		todayList  = new List<LBItem>();
 		weeklyList 	 = new List<LBItem>();
         cList		 = new List<LBItem>();
 		posList 	 = new List<LBItem>();
@@ -224,7 +224,7 @@ public class GCLeaderBoard : ScriptableObject
 		if(GCManager.leaderBoardReady)
 		{
 			allTime 	 = new List<LBItem>();
-			monthlyList  = new List<LBItem>();
+			todayList  = new List<LBItem>();
 			weeklyList 	 = new List<LBItem>();
 			cList		 = new List<LBItem>();
 			itemList	 = new List<LBItem>();
@@ -234,12 +234,12 @@ public class GCLeaderBoard : ScriptableObject
 			SetList();
 			SetLeaderList(GCManager.alltimeList, allTime);
 			SetLeaderList(GCManager.weeklyList, weeklyList);
-			SetLeaderList(GCManager.monthlyList, monthlyList);
+			SetLeaderList(GCManager.monthlyList, todayList);
 			SetLeaderList(GCManager.rewardList, itemList);
 			
 			if(_leaderType == LeaderType.Monthly)
 			{
-				cList = monthlyList;
+				cList = todayList;
 			}
 			else if(_leaderType == LeaderType.AllTime)
 			{
@@ -334,14 +334,14 @@ public class GCLeaderBoard : ScriptableObject
             {
                 if(GCGUIExt.ButtonSmall(todayTabRect, "TODAY", empty))
                 {
-                    if(_leaderType != LeaderType.Monthly && monthlyList.Count == 0)
+                    if(_leaderType != LeaderType.Monthly && todayList.Count == 0)
                     {
                         GCManager.MakeCall(GCManager.APICall.LeaderMonthly);
                         _leaderType = LeaderType.Monthly;
                     }
                     else
                     {
-                        cList = monthlyList;
+                        cList = todayList;
                         _leaderType = LeaderType.Monthly;
                     }
                 }
@@ -471,7 +471,7 @@ public class GCLeaderBoard : ScriptableObject
 		itemList.Clear();
 		allTime.Clear();
 		weeklyList.Clear();
-		monthlyList.Clear();
+		todayList.Clear();
 		cList.Clear();
 		posList.Clear();
 	}
