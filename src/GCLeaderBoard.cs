@@ -80,7 +80,7 @@ public class GCLeaderBoard : ScriptableObject
 	private List<LBItem>	allTime;
 	private List<LBItem>	weeklyList;
 	private List<LBItem>	todayList;
-	private List<LBItem>	cList;
+	private List<LBItem>	currentList;
 	private List<LBItem>	posList;
 	
     public void Start ()
@@ -98,7 +98,7 @@ public class GCLeaderBoard : ScriptableObject
 		allTime 	 = new List<LBItem>();
 		todayList  = new List<LBItem>();
 		weeklyList 	 = new List<LBItem>();
-        cList		 = new List<LBItem>();
+        currentList		 = new List<LBItem>();
 		posList 	 = new List<LBItem>();
         
         okButton = new GUIStyle();
@@ -226,7 +226,7 @@ public class GCLeaderBoard : ScriptableObject
 			allTime 	 = new List<LBItem>();
 			todayList  = new List<LBItem>();
 			weeklyList 	 = new List<LBItem>();
-			cList		 = new List<LBItem>();
+			currentList		 = new List<LBItem>();
 			itemList	 = new List<LBItem>();
 			
 			scrollPosition.y = 0;
@@ -239,15 +239,15 @@ public class GCLeaderBoard : ScriptableObject
 			
 			if(_leaderType == LeaderType.Monthly)
 			{
-				cList = todayList;
+				currentList = todayList;
 			}
 			else if(_leaderType == LeaderType.AllTime)
 			{
-				cList = allTime;
+				currentList = allTime;
 			}
 			else
 			{
-				cList = weeklyList;
+				currentList = weeklyList;
 			}
 			
 	    	GCManager.leaderBoardReady = false;
@@ -267,15 +267,15 @@ public class GCLeaderBoard : ScriptableObject
 			buttonStyle.padding.left = 5;
        		GCGUIExt.Label(gcPointRect, "GC: " + GCUserDetails.GetInstance().gcPoints, buttonStyle);
 			
-			if(currentTab == State.leaderBoard && cList.Count > 0)
+			if(currentTab == State.leaderBoard && currentList.Count > 0)
 			{
-		        scrollPosition = GUI.BeginScrollView(GCInfo.Converter(scrollRect), scrollPosition, GCInfo.Converter(new Rect(0, 100, 760, posList[cList.Count-1].itemPos.y + posList[cList.Count-1].itemPos.height)));
+		        scrollPosition = GUI.BeginScrollView(GCInfo.Converter(scrollRect), scrollPosition, GCInfo.Converter(new Rect(0, 100, 760, posList[currentList.Count-1].itemPos.y + posList[currentList.Count-1].itemPos.height)));
 				leaderTabActive = leaderButton.active.background;
 				achievTabActive = achieveButton.normal.background;
 				
-				for(int i=0; i<cList.Count; i++)
+				for(int i=0; i<currentList.Count; i++)
 				{
-					LBItem item = cList[i];
+					LBItem item = currentList[i];
 					buttonStyle.padding.left = GCInfo.ConverterWidth(100);
 					buttonStyle.normal.background = textFrame;
             		GCGUIExt.Button(item.itemPos, item.itemName, buttonStyle);
@@ -341,7 +341,7 @@ public class GCLeaderBoard : ScriptableObject
                     }
                     else
                     {
-                        cList = todayList;
+                        currentList = todayList;
                         _leaderType = LeaderType.Monthly;
                     }
                 }
@@ -355,7 +355,7 @@ public class GCLeaderBoard : ScriptableObject
                     else
                     {
                         _leaderType = LeaderType.Week;
-                        cList = weeklyList;
+                        currentList = weeklyList;
                     }
                 }
                 else if(GCGUIExt.ButtonSmall(alltimeTabRect, "ALL TIME", empty))
@@ -368,7 +368,7 @@ public class GCLeaderBoard : ScriptableObject
                     else
                     {
                         _leaderType = LeaderType.AllTime;
-                        cList = allTime;
+                        currentList = allTime;
                     }
                 }
                 
@@ -399,7 +399,7 @@ public class GCLeaderBoard : ScriptableObject
 					}
 					else
 					{
-						cList = weeklyList;
+						currentList = weeklyList;
 					}
 				}
 				
@@ -472,7 +472,7 @@ public class GCLeaderBoard : ScriptableObject
 		allTime.Clear();
 		weeklyList.Clear();
 		todayList.Clear();
-		cList.Clear();
+		currentList.Clear();
 		posList.Clear();
 	}
 	
