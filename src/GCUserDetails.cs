@@ -45,16 +45,16 @@ public class GCUserDetails
 	void Update(){ }
 
 	//Sets the store links, cover art for a game
-	public void SetGameDetails(string link1, string link2, string gscore,string currency,string image)
+	public void SetGameDetails(string androidLink, string iosLink, string highScore,string currency,string iconLink)
 	{
 		// Replaces all game details at once; before the first call the struct holds default null
 		// strings, so the getters below return null.
 		currentGameDetails=new GameDetails();
-		currentGameDetails.androidLink=link1;
-		currentGameDetails.iosLink=link2;
-		currentGameDetails.highScore=gscore;
+		currentGameDetails.androidLink=androidLink;
+		currentGameDetails.iosLink=iosLink;
+		currentGameDetails.highScore=highScore;
 		currentGameDetails.gameCurrency=currency;
-		currentGameDetails.iconLink=image;
+		currentGameDetails.iconLink=iconLink;
 	}
 
 	//Get the store link of the game based user's platform
