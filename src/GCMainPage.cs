@@ -20,7 +20,7 @@ public class GCMainPage : ScriptableObject
     public Rect welcomeRect;
 		
     private string loginName;
-    private string loginPassword;
+    private string sessionKey;
 	
     public void Start()
     {
@@ -60,7 +60,7 @@ public class GCMainPage : ScriptableObject
         skipButton.hover.background = Resources.Load ("GcLogin/Not now_on") as Texture2D;
 	
         loginName = GCUserDetails.GetInstance().GetGCLoginName();
-        loginPassword = GCUserDetails.GetInstance().GetSessionKey();
+        sessionKey = GCUserDetails.GetInstance().GetSessionKey();
 
 		
         if (GCInfo.portraitMode) {

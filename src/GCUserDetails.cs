@@ -83,9 +83,9 @@ public class GCUserDetails
 		return _name;
 	}
 	
-	public void SetGCLoginName(string lastname)
+	public void SetGCLoginName(string loginName)
 	{
-		gcName=lastname;
+		gcName=loginName;
 	}
 	
 	public string GetGCLoginName()
@@ -93,9 +93,9 @@ public class GCUserDetails
 		return gcName;
 	}
 	
-	public void SetSessionKey(string pass)
+	public void SetSessionKey(string sessionKey)
 	{
-		gcSessionKey=pass;
+		gcSessionKey=sessionKey;
 	}
 	
 	public string GetSessionKey()
