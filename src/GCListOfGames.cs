@@ -124,26 +124,26 @@ public class GCListOfGames : ScriptableObject {
 			
 			for(int i=0;i<gameList.Count;i++)
 			{
-				GameItem tempInfo = gameList[i];
+				GameItem game = gameList[i];
 	
-				if(tempInfo.gameImage!= null)
+				if(game.gameImage!= null)
 				{
-					buttonStyle.normal.background= tempInfo.gameImage;
+					buttonStyle.normal.background= game.gameImage;
 				}
 					buttonStyle.normal.textColor= Color.white;
 				buttonStyle.alignment= TextAnchor.UpperLeft;
 			
-				if(GCGUIExt.AspectButton(tempInfo.itemPos, " ", buttonStyle , button))
+				if(GCGUIExt.AspectButton(game.itemPos, " ", buttonStyle , button))
 				{
-					Application.OpenURL(tempInfo.gameLink);
+					Application.OpenURL(game.gameLink);
 				}
 				
-				Rect tempRect = GCGUIExt.GetAspectbuttonRect(tempInfo.itemPos);
+				Rect buttonRect = GCGUIExt.GetAspectbuttonRect(game.itemPos);
 				
 				buttonStyle.normal.background = button;
 				buttonStyle.font = GCGUIExt.getRightFont(GCGUIExt.FontType.Small);
 				buttonStyle.wordWrap = true;
-				GUI.Label(new Rect(tempRect.x, tempRect.y+tempRect.height, tempRect.width+5, 45), tempInfo.gameName, buttonStyle);
+				GUI.Label(new Rect(buttonRect.x, buttonRect.y+buttonRect.height, buttonRect.width+5, 45), game.gameName, buttonStyle);
 				
 			}
 			
@@ -258,16 +258,16 @@ public class GCListOfGames : ScriptableObject {
 		
 			}
 
-			for(int iRow=0;iRow< GCManager.gameList.Count;iRow++)
+			for(int i=0;i< GCManager.gameList.Count;i++)
 			{
 				
-				if(iRow % perRow!=0)
+				if(i % perRow!=0)
 				{
 					pos.x += 205;
 				}
 				else
 				{
-					if(iRow!=0 && (iRow % 2==0))
+					if(i!=0 && (i % 2==0))
 					{
 						pos.x=startPos.x;
 						pos.y+= 240;
@@ -276,15 +276,15 @@ public class GCListOfGames : ScriptableObject {
 				
 				
 				
-				GameItem tempInfo= new GameItem();
-				tempInfo.gameName = GCManager.gameList[iRow].itemName;
+				GameItem game= new GameItem();
+				game.gameName = GCManager.gameList[i].itemName;
 				
-				tempInfo.gameLink = GCManager.gameList[iRow].itemScore;
+				game.gameLink = GCManager.gameList[i].itemScore;
 				
-				tempInfo.gameImage=GCManager.gameList[iRow].itemImage;
+				game.gameImage=GCManager.gameList[i].itemImage;
 				
-				tempInfo.itemPos = pos;
-				gameList.Add(tempInfo);
+				game.itemPos = pos;
+				gameList.Add(game);
 			}
 			
 			if(gameList.Count > 0)
