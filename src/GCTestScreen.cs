@@ -9,7 +9,7 @@ public class GCTestScreen : ScriptableObject
     float panelHeight = 0;
     Vector2 scrollPosition;
 
-    Dictionary<string, string> temp;
+    Dictionary<string, string> inAppDetails;
 
     public void Start()
     {
@@ -28,7 +28,7 @@ public class GCTestScreen : ScriptableObject
         textStyle = new GUIStyle();
         textStyle.normal.textColor = Color.white;
         textStyle.wordWrap = true;
-        temp = new Dictionary<string, string>();
+        inAppDetails = new Dictionary<string, string>();
     }
 
     public void Update()
@@ -43,7 +43,7 @@ public class GCTestScreen : ScriptableObject
         if (pageNo == Page.page1)
         {
 
-            temp = GCUserDetails.GetInstance().inAppDetails;
+            inAppDetails = GCUserDetails.GetInstance().inAppDetails;
             if (GCInfo.portraitMode)
             {
                 GCGUIExt.Label(new Rect(50, 50, 400, 50), "GC Tally Test Page", new GUIStyle());
@@ -189,9 +189,9 @@ public class GCTestScreen : ScriptableObject
                 powerVal = GCGUIExt.TextAreaLabled(new Rect(30, 740, 300, 50), powerVal, "value", fields);
                 if (GCGUIExt.Button(new Rect(400, 680, 200, 50), "Add power", okBtn))
                 {
-                    Dictionary<string, string> temp = new Dictionary<string, string>();
-                    temp.Add(powerKey, powerVal);
-                    GCManager.MakeCall(GCManager.APICall.SubmitDetail, temp);
+                    Dictionary<string, string> power = new Dictionary<string, string>();
+                    power.Add(powerKey, powerVal);
+                    GCManager.MakeCall(GCManager.APICall.SubmitDetail, power);
                 }
 
 
@@ -294,9 +294,9 @@ public class GCTestScreen : ScriptableObject
                 powerVal = GCGUIExt.TextAreaLabled(new Rect(40, 300, 300, 50), powerVal, "value",fields);
                 if (GCGUIExt.Button(new Rect(400, 240, 200, 50), "Add power", okBtn))
                 {
-                    Dictionary<string, string> temp = new Dictionary<string, string>();
-                    temp.Add(powerKey, powerVal);
-                    GCManager.MakeCall(GCManager.APICall.SubmitDetail, temp);
+                    Dictionary<string, string> power = new Dictionary<string, string>();
+                    power.Add(powerKey, powerVal);
+                    GCManager.MakeCall(GCManager.APICall.SubmitDetail, power);
                 }
                 if (GCGUIExt.Button(new Rect(400, 300, 200, 50), "show power", okBtn))
                 {
