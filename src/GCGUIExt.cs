@@ -30,8 +30,7 @@ public class GCGUIExt : ScriptableObject
 	}
 	public static Rect PortraitLogoRect()
 	{
-		Rect drawRect1 = new Rect (70,232,645,129);
-		return drawRect1;
+		return new Rect (70,232,645,129);
 	}
 	public static void RotatingTexture(Rect drawRect,Texture2D tex,float _angle)
 	{
@@ -270,11 +269,10 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = name;
 		if(area.Contains(drawRect1.center))
 			return GUI.TextArea(drawRect1 ,name,style);
 		else
-			return reply;
+			return name;
 	}
 
 	public static string TextAreaLabled(Rect drawRect,string name,string lable,GUIStyle style)
@@ -306,11 +304,10 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 		
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = name;
 		if(area.Contains(drawRect1.center))
         return GUI.PasswordField(drawRect1,name,'*',style);
 		else
-			return reply;
+			return name;
 	}
 
 	public static string PasswordLabled(Rect drawRect,string name,string lable,GUIStyle style)
@@ -343,11 +340,10 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 		
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = name;
 		if(area.Contains(drawRect1.center))
 			return GUI.TextArea(drawRect1 ,name,style);
 		else
-			return reply;
+			return name;
 	}
 
 	public static bool CheckHit(Rect area)

@@ -377,9 +377,7 @@ public static int  Notification(){
 	/// 440, 400, 400) becomes (270, 660, 540, 600).
 	/// </summary>
 	public static Rect Converter(Rect drawRect){
-		Rect rect= new Rect(( drawRect.x/MAX_WIDTH)*TARGET_WIDTH,( drawRect.y/MAX_HEIGHT)*TARGET_HEIGHT,(drawRect.width/MAX_WIDTH)*TARGET_WIDTH, (drawRect.height/MAX_HEIGHT)*TARGET_HEIGHT);
-		
-		return rect;
+		return new Rect(( drawRect.x/MAX_WIDTH)*TARGET_WIDTH,( drawRect.y/MAX_HEIGHT)*TARGET_HEIGHT,(drawRect.width/MAX_WIDTH)*TARGET_WIDTH, (drawRect.height/MAX_HEIGHT)*TARGET_HEIGHT);
 	}
 	
 	
@@ -389,14 +387,12 @@ public static int  Notification(){
 	/// The int cast drops the fraction, so 100.9 becomes 100.
 	/// </summary>
 	public static int ConverterHeight(float point){
-		float hi= (point/MAX_HEIGHT)*TARGET_HEIGHT;
-		return (int)hi;
+		return (int)((point/MAX_HEIGHT)*TARGET_HEIGHT);
 	}
 	
 	
 	public static int ConverterWidth(float point){
-		float hi= (point/MAX_WIDTH)*TARGET_WIDTH;
-		return (int)hi;
+		return (int)((point/MAX_WIDTH)*TARGET_WIDTH);
 	}
 
 

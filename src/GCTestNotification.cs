@@ -28,9 +28,7 @@ public class GCTestNotification : MonoBehaviour
         if (GCManager.showNotification)
         {
 
-            int temp = GCInfo.NotificationOutSideGC();
-
-            if (temp == 0)
+            if (GCInfo.NotificationOutSideGC() == 0)
             {
 
                 GCManager.showNotification = false;
