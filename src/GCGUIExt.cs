@@ -167,24 +167,24 @@ public class GCGUIExt : ScriptableObject
 	}
 
 
-	public static bool Toggle(Rect drawRect,bool reply, string name,GUIStyle style)
+	public static bool Toggle(Rect drawRect,bool value, string name,GUIStyle style)
 	{
 		Rect drawRect1 = new Rect (drawRect.x/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.y/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT,
 		                           drawRect.width/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.height/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT);
 		style.font = getRightFont (FontType.Normal);
-		return GUI.Toggle (drawRect1, reply, name, style);
+		return GUI.Toggle (drawRect1, value, name, style);
 	}
 
-	public static bool ToggleButton(Rect drawRect, bool reply, string name, GUIStyle style)
+	public static bool ToggleButton(Rect drawRect, bool value, string name, GUIStyle style)
 	{
 		style.alignment = TextAnchor.MiddleLeft;
 		Rect drawRect1 = new Rect (drawRect.x/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.y/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT,
 		                           drawRect.width/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.height/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT);
-		Rect drawRect2 = new Rect (drawRect1.x,
+		Rect toggleRect = new Rect (drawRect1.x,
 		                           drawRect1.y,
 		                           GCInfo.ConverterWidth(40),
 		                           GCInfo.ConverterWidth(40));
@@ -198,11 +198,11 @@ public class GCGUIExt : ScriptableObject
 		drawRect1.x = drawRect1.x + GCInfo.ConverterWidth(50);
 		drawRect1.y = drawRect1.y + GCInfo.ConverterWidth(5);
 		GUI.Label (drawRect1, name,labelStyle);
-		if(reply)
+		if(value)
 			style.normal.background = Resources.Load("toggleOn") as Texture2D;
 		else
 			style.normal.background = Resources.Load("toggleOff") as Texture2D;
-		bool toggled = GUI.Toggle (drawRect2, reply, " ", style) != reply;
+		bool toggled = GUI.Toggle (toggleRect, value, " ", style) != value;
 		return toggled || CheckHit (drawRect1);
 	}
 
