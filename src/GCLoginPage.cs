@@ -28,7 +28,7 @@ public class GCLoginPage : ScriptableObject {
 	
 	Rect regOkBtnRect=new Rect(125,1075,212,68);
         Rect regTermsRect= new Rect(400,1095,660,30);
-        Rect regTermsRect1= new Rect(400,1125,660,30);
+        Rect regTermsLinkRect= new Rect(400,1125,660,30);
 	
 	Rect resetPassBtn=new Rect(480,1060,300,50);
 	
@@ -196,7 +196,7 @@ public class GCLoginPage : ScriptableObject {
 	
 		regOkBtnRect=new Rect(294,1000,212,68);
 		regTermsRect= new Rect(50,1075,700,50);
-		regTermsRect1= new Rect(50,1110,700,50);
+		regTermsLinkRect= new Rect(50,1110,700,50);
 		resetPassBtn=new Rect(236,1080,328,33);	
 			
 
@@ -227,7 +227,7 @@ public class GCLoginPage : ScriptableObject {
 			
 			regOkBtnRect=new Rect(804,600,212,68);
 			regTermsRect= new Rect(550,700,700,50);
-			regTermsRect1= new Rect(550,740,700,50);
+			regTermsLinkRect= new Rect(550,740,700,50);
 			resetPassBtn=new Rect(750,720,328,33);
 			
 			bgImage = Resources.Load("GcLogin/BGL") as Texture2D;
@@ -350,7 +350,7 @@ public void  Update () {
 				rConfirm=GCGUIExt.PasswordLabled(regConfirmRect,rConfirm,"CONFIRM PASSWORD",textStyle);
 				
 				
-				if(GCGUIExt.Button(regTermsRect1,"terms of service.",textTerms))
+				if(GCGUIExt.Button(regTermsLinkRect,"terms of service.",textTerms))
 				{
 					if(!registerClick && !confirmAge)
 					{	
