@@ -30,8 +30,7 @@ public class GCGUIExt : ScriptableObject
 	}
 	public static Rect PortraitLogoRect()
 	{
-		Rect drawRect1 = new Rect (70,232,645,129);
-		return drawRect1;
+		return new Rect (70,232,645,129);
 	}
 	public static void RotatingTexture(Rect drawRect,Texture2D tex,float _angle)
 	{
@@ -168,24 +167,24 @@ public class GCGUIExt : ScriptableObject
 	}
 
 
-	public static bool Toggle(Rect drawRect,bool reply, string name,GUIStyle style)
+	public static bool Toggle(Rect drawRect,bool value, string name,GUIStyle style)
 	{
 		Rect drawRect1 = new Rect (drawRect.x/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.y/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT,
 		                           drawRect.width/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.height/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT);
 		style.font = getRightFont (FontType.Normal);
-		return GUI.Toggle (drawRect1, reply, name, style);
+		return GUI.Toggle (drawRect1, value, name, style);
 	}
 
-	public static bool ToggleButton(Rect drawRect, bool reply, string name, GUIStyle style)
+	public static bool ToggleButton(Rect drawRect, bool value, string name, GUIStyle style)
 	{
 		style.alignment = TextAnchor.MiddleLeft;
 		Rect drawRect1 = new Rect (drawRect.x/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.y/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT,
 		                           drawRect.width/GCInfo.MAX_WIDTH*GCInfo.TARGET_WIDTH,
 		                           drawRect.height/GCInfo.MAX_HEIGHT*GCInfo.TARGET_HEIGHT);
-		Rect drawRect2 = new Rect (drawRect1.x,
+		Rect toggleRect = new Rect (drawRect1.x,
 		                           drawRect1.y,
 		                           GCInfo.ConverterWidth(40),
 		                           GCInfo.ConverterWidth(40));
@@ -199,11 +198,11 @@ public class GCGUIExt : ScriptableObject
 		drawRect1.x = drawRect1.x + GCInfo.ConverterWidth(50);
 		drawRect1.y = drawRect1.y + GCInfo.ConverterWidth(5);
 		GUI.Label (drawRect1, name,labelStyle);
-		if(reply)
+		if(value)
 			style.normal.background = Resources.Load("toggleOn") as Texture2D;
 		else
 			style.normal.background = Resources.Load("toggleOff") as Texture2D;
-		bool toggled = GUI.Toggle (drawRect2, reply, " ", style) != reply;
+		bool toggled = GUI.Toggle (toggleRect, value, " ", style) != value;
 		return toggled || CheckHit (drawRect1);
 	}
 
@@ -270,11 +269,10 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = name;
 		if(area.Contains(drawRect1.center))
 			return GUI.TextArea(drawRect1 ,name,style);
 		else
-			return reply;
+			return name;
 	}
 
 	public static string TextAreaLabled(Rect drawRect,string name,string lable,GUIStyle style)
@@ -306,11 +304,10 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 		
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = name;
 		if(area.Contains(drawRect1.center))
         return GUI.PasswordField(drawRect1,name,'*',style);
 		else
-			return reply;
+			return name;
 	}
 
 	public static string PasswordLabled(Rect drawRect,string name,string lable,GUIStyle style)
@@ -343,11 +340,10 @@ public class GCGUIExt : ScriptableObject
 								   drawRect.height / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
 		
 		Rect area = new	Rect (0, -50f / GCInfo.MAX_WIDTH * GCInfo.TARGET_WIDTH, Screen.width, Screen.height + 50f / GCInfo.MAX_HEIGHT * GCInfo.TARGET_HEIGHT);
-		string reply = name;
 		if(area.Contains(drawRect1.center))
 			return GUI.TextArea(drawRect1 ,name,style);
 		else
-			return reply;
+			return name;
 	}
 
 	public static bool CheckHit(Rect area)

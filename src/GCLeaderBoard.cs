@@ -79,8 +79,8 @@ public class GCLeaderBoard : ScriptableObject
 	private List<LBItem>	itemList;
 	private List<LBItem>	allTime;
 	private List<LBItem>	weeklyList;
-	private List<LBItem>	monthlyList;
-	private List<LBItem>	cList;
+	private List<LBItem>	todayList;
+	private List<LBItem>	currentList;
 	private List<LBItem>	posList;
 	
     public void Start ()
@@ -96,9 +96,9 @@ public class GCLeaderBoard : ScriptableObject
 		
 		itemList	 = new List<LBItem>();
 		allTime 	 = new List<LBItem>();
-		monthlyList  = new List<LBItem>();
+		todayList  = new List<LBItem>();
 		weeklyList 	 = new List<LBItem>();
-        cList		 = new List<LBItem>();
+        currentList		 = new List<LBItem>();
 		posList 	 = new List<LBItem>();
         
         okButton = new GUIStyle();
@@ -224,9 +224,9 @@ public class GCLeaderBoard : ScriptableObject
 		if(GCManager.leaderBoardReady)
 		{
 			allTime 	 = new List<LBItem>();
-			monthlyList  = new List<LBItem>();
+			todayList  = new List<LBItem>();
 			weeklyList 	 = new List<LBItem>();
-			cList		 = new List<LBItem>();
+			currentList		 = new List<LBItem>();
 			itemList	 = new List<LBItem>();
 			
 			scrollPosition.y = 0;
@@ -234,20 +234,20 @@ public class GCLeaderBoard : ScriptableObject
 			SetList();
 			SetLeaderList(GCManager.alltimeList, allTime);
 			SetLeaderList(GCManager.weeklyList, weeklyList);
-			SetLeaderList(GCManager.monthlyList, monthlyList);
+			SetLeaderList(GCManager.monthlyList, todayList);
 			SetLeaderList(GCManager.rewardList, itemList);
 			
 			if(_leaderType == LeaderType.Monthly)
 			{
-				cList = monthlyList;
+				currentList = todayList;
 			}
 			else if(_leaderType == LeaderType.AllTime)
 			{
-				cList = allTime;
+				currentList = allTime;
 			}
 			else
 			{
-				cList = weeklyList;
+				currentList = weeklyList;
 			}
 			
 	    	GCManager.leaderBoardReady = false;
@@ -267,15 +267,15 @@ public class GCLeaderBoard : ScriptableObject
 			buttonStyle.padding.left = 5;
        		GCGUIExt.Label(gcPointRect, "GC: " + GCUserDetails.GetInstance().gcPoints, buttonStyle);
 			
-			if(currentTab == State.leaderBoard && cList.Count > 0)
+			if(currentTab == State.leaderBoard && currentList.Count > 0)
 			{
-		        scrollPosition = GUI.BeginScrollView(GCInfo.Converter(scrollRect), scrollPosition, GCInfo.Converter(new Rect(0, 100, 760, posList[cList.Count-1].itemPos.y + posList[cList.Count-1].itemPos.height)));
+		        scrollPosition = GUI.BeginScrollView(GCInfo.Converter(scrollRect), scrollPosition, GCInfo.Converter(new Rect(0, 100, 760, posList[currentList.Count-1].itemPos.y + posList[currentList.Count-1].itemPos.height)));
 				leaderTabActive = leaderButton.active.background;
 				achievTabActive = achieveButton.normal.background;
 				
-				for(int i=0; i<cList.Count; i++)
+				for(int i=0; i<currentList.Count; i++)
 				{
-					LBItem item = cList[i];
+					LBItem item = currentList[i];
 					buttonStyle.padding.left = GCInfo.ConverterWidth(100);
 					buttonStyle.normal.background = textFrame;
             		GCGUIExt.Button(item.itemPos, item.itemName, buttonStyle);
@@ -334,14 +334,14 @@ public class GCLeaderBoard : ScriptableObject
             {
                 if(GCGUIExt.ButtonSmall(todayTabRect, "TODAY", empty))
                 {
-                    if(_leaderType != LeaderType.Monthly && monthlyList.Count == 0)
+                    if(_leaderType != LeaderType.Monthly && todayList.Count == 0)
                     {
                         GCManager.MakeCall(GCManager.APICall.LeaderMonthly);
                         _leaderType = LeaderType.Monthly;
                     }
                     else
                     {
-                        cList = monthlyList;
+                        currentList = todayList;
                         _leaderType = LeaderType.Monthly;
                     }
                 }
@@ -355,7 +355,7 @@ public class GCLeaderBoard : ScriptableObject
                     else
                     {
                         _leaderType = LeaderType.Week;
-                        cList = weeklyList;
+                        currentList = weeklyList;
                     }
                 }
                 else if(GCGUIExt.ButtonSmall(alltimeTabRect, "ALL TIME", empty))
@@ -368,7 +368,7 @@ public class GCLeaderBoard : ScriptableObject
                     else
                     {
                         _leaderType = LeaderType.AllTime;
-                        cList = allTime;
+                        currentList = allTime;
                     }
                 }
                 
@@ -399,7 +399,7 @@ public class GCLeaderBoard : ScriptableObject
 					}
 					else
 					{
-						cList = weeklyList;
+						currentList = weeklyList;
 					}
 				}
 				
@@ -471,8 +471,8 @@ public class GCLeaderBoard : ScriptableObject
 		itemList.Clear();
 		allTime.Clear();
 		weeklyList.Clear();
-		monthlyList.Clear();
-		cList.Clear();
+		todayList.Clear();
+		currentList.Clear();
 		posList.Clear();
 	}
 	

@@ -45,16 +45,16 @@ public class GCUserDetails
 	void Update(){ }
 
 	//Sets the store links, cover art for a game
-	public void SetGameDetails(string link1, string link2, string gscore,string currency,string image)
+	public void SetGameDetails(string androidLink, string iosLink, string highScore,string currency,string iconLink)
 	{
 		// Replaces all game details at once; before the first call the struct holds default null
 		// strings, so the getters below return null.
 		currentGameDetails=new GameDetails();
-		currentGameDetails.androidLink=link1;
-		currentGameDetails.iosLink=link2;
-		currentGameDetails.highScore=gscore;
+		currentGameDetails.androidLink=androidLink;
+		currentGameDetails.iosLink=iosLink;
+		currentGameDetails.highScore=highScore;
 		currentGameDetails.gameCurrency=currency;
-		currentGameDetails.iconLink=image;
+		currentGameDetails.iconLink=iconLink;
 	}
 
 	//Get the store link of the game based user's platform
@@ -83,9 +83,9 @@ public class GCUserDetails
 		return _name;
 	}
 	
-	public void SetGCLoginName(string lastname)
+	public void SetGCLoginName(string loginName)
 	{
-		gcName=lastname;
+		gcName=loginName;
 	}
 	
 	public string GetGCLoginName()
@@ -93,9 +93,9 @@ public class GCUserDetails
 		return gcName;
 	}
 	
-	public void SetSessionKey(string pass)
+	public void SetSessionKey(string sessionKey)
 	{
-		gcSessionKey=pass;
+		gcSessionKey=sessionKey;
 	}
 	
 	public string GetSessionKey()
