@@ -40,7 +40,7 @@ public class GCManager : MonoBehaviour {
 
 	public static List<GameChangerItem> rewardList;
 	public static List<GameChangerItem> weeklyList;
-	public static List<GameChangerItem> monthlyList;
+	public static List<GameChangerItem> dailyList;
 	public static List<GameChangerItem> alltimeList;
 	public static List<GameChangerItem> gameList;
 	public static List<GameChangerItem> notifyImage;
@@ -70,7 +70,7 @@ public class GCManager : MonoBehaviour {
 	private string _rewardURL;
 	private string _hiScoreURLAll;
 	private string _hiScoreRangeURLW;
-	private string _hiScoreRangeURLM;
+	private string _hiScoreRangeURLD;
 	private string _listURL;
 	private string _notifURL;
 	private string _gcLogo = "http://cdn.example/games/icons/GCicon.png";
@@ -129,10 +129,10 @@ public class GCManager : MonoBehaviour {
 		_rewardURL =    mainUrl + "/games/" + app_key +   "/rewards?app_token=" + app_token;		
 		_hiScoreURLAll = mainUrl + "/games/" + app_key +   "/high_scores?app_token=" + app_token;
 		_hiScoreRangeURLW = mainUrl + "/games/" + app_key +   "/high_scores?days=7&app_token=" + app_token;
-		_hiScoreRangeURLM = mainUrl + "/games/" + app_key +   "/high_scores?days=1&app_token=" + app_token;
+		_hiScoreRangeURLD = mainUrl + "/games/" + app_key +   "/high_scores?days=1&app_token=" + app_token;
 		_listURL = mainUrl + "/games?app_token=" + app_token;
 		rewardList = new List<GameChangerItem>();
-		monthlyList = new List<GameChangerItem>();
+		dailyList = new List<GameChangerItem>();
 		weeklyList = new List<GameChangerItem>();
 		alltimeList = new List<GameChangerItem>();
 		gameList = new List<GameChangerItem>();
@@ -196,7 +196,7 @@ public class GCManager : MonoBehaviour {
 					loading = !leaderBoardReady;
 					break;
 				case LoadImageCall.LeaderMonthlyImages:
-					leaderBoardReady = loadImage (monthlyList);
+					leaderBoardReady = loadImage (dailyList);
 					loading = !leaderBoardReady;
 					break;
 				case LoadImageCall.LeaderWeeklyImages:
@@ -232,7 +232,7 @@ public class GCManager : MonoBehaviour {
 				StartCoroutine (LeaderAllTimeCall ());
 				break;
 			case APICall.LeaderMonthly:
-				StartCoroutine (LeaderMonthCall ());
+				StartCoroutine (LeaderDayCall ());
 				break;
 			case APICall.LeaderWeekly:
 				StartCoroutine (LeaderWeekCall ());
@@ -948,14 +948,14 @@ public class GCManager : MonoBehaviour {
 		}
 
 	}
-	IEnumerator LeaderMonthCall(){
-		if (monthlyList != null){
-			monthlyList.Clear();
+	IEnumerator LeaderDayCall(){
+		if (dailyList != null){
+			dailyList.Clear();
 		}
-		monthlyList = new List<GameChangerItem>();
+		dailyList = new List<GameChangerItem>();
 		MakeCall (APICall.None);
 		loading = true;
-		WWW www = new WWW (_hiScoreRangeURLM);
+		WWW www = new WWW (_hiScoreRangeURLD);
 		yield return(www);
 		if (www.isDone && www.error == null) {
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
@@ -970,16 +970,16 @@ public class GCManager : MonoBehaviour {
 						item.imageURL = _gcLogo;
 						string imgURL = RequestData(temp,"avatar");
 						item.imageURL = imgURL;
-						monthlyList.Add(item);
+						dailyList.Add(item);
 					} else {
 						item.itemName = "No Data";
 						item.itemScore = "0";
 						item.imageURL = _gcLogo;
-						monthlyList.Add(item);
+						dailyList.Add(item);
 					}
 				}
 			}
-			wwwList = new WWW[monthlyList.Count];
+			wwwList = new WWW[dailyList.Count];
 			_imageCallType = LoadImageCall.LeaderMonthlyImages;
 		} else {
 			errorMsg = www.error.ToString();
@@ -1272,7 +1272,7 @@ public class GCManager : MonoBehaviour {
 		rewardList = new List<GameChangerItem>();
 		alltimeList = new List<GameChangerItem>();
 		weeklyList = new List<GameChangerItem>();
-		monthlyList = new List<GameChangerItem>();
+		dailyList = new List<GameChangerItem>();
 	}
 
 	/// <summary>
