@@ -418,27 +418,27 @@ public class GCManager : MonoBehaviour {
 	}
 
 	// Involked where the screen have to change to 
-	public static void GoToPage(PageName p){
-		if (p != PageName.None){
+	public static void GoToPage(PageName page){
+		if (page != PageName.None){
 			CheckInternet();
 		}
-		if (p == PageName.NextScene) {
+		if (page == PageName.NextScene) {
 			Application.LoadLevel (GCInfo._nextScene);
 		}
 
 		if (!GCInfo._internetAvailable) {
-			if (p!=PageName.SuggestedItem_Page && p!=PageName.NextScene && p!= PageName.None && p != PageName.Main_Page) {
+			if (page!=PageName.SuggestedItem_Page && page!=PageName.NextScene && page!= PageName.None && page != PageName.Main_Page) {
 				errorMsg = "Network is needed for showing this page";
 				errorPopup = true;
 			} else {
 				PrevPage = currentPage;
-				currentPage = p;
+				currentPage = page;
 				swap = true;
 				loading = true;
 			}
 		} else {
 				PrevPage = currentPage;
-				currentPage = p;
+				currentPage = page;
 				swap = true;
 				if (currentPage != PageName.NextScene)
 					loading = true;
@@ -538,9 +538,9 @@ public class GCManager : MonoBehaviour {
 	public void GetUserDetails(string jsonText){
 		GCJSONObjects jObject = new GCJSONObjects(jsonText);
 		GCUserDetails.GetInstance().gcPoints = RequestData(jObject,"gc_points");
-		int highsc = Convert.ToInt32(RequestData(jObject,"high_score"));
+		int highScore = Convert.ToInt32(RequestData(jObject,"high_score"));
 		if (GCUserDetails.GetInstance().GetScore() == "0") {
-			GCUserDetails.GetInstance().SetScore(highsc);
+			GCUserDetails.GetInstance().SetScore(highScore);
 		}
 		if (!singleSignOn) {
 			gc_token = RequestData (jObject, "gc_token");
@@ -600,15 +600,15 @@ public class GCManager : MonoBehaviour {
 	}
 
 	public void GetPowerUpData(string text){
-		string[] temp = text.Split(",".ToCharArray());
-		Dictionary<string,string> tempD = new Dictionary<string, string>();
-		if (temp[0] != string.Empty){
-			for (int i=0;i<temp.Length;i++){
-				string[] tempW = temp[i].ToString().Split(":".ToCharArray());
-				tempD.Add(tempW[0],tempW[1]);
+		string[] pairs = text.Split(",".ToCharArray());
+		Dictionary<string,string> powerUps = new Dictionary<string, string>();
+		if (pairs[0] != string.Empty){
+			for (int i=0;i<pairs.Length;i++){
+				string[] keyValue = pairs[i].ToString().Split(":".ToCharArray());
+				powerUps.Add(keyValue[0],keyValue[1]);
 			}
 		}
-		GCUserDetails.GetInstance().inAppDetails = tempD;
+		GCUserDetails.GetInstance().inAppDetails = powerUps;
 	}
 
 	IEnumerator SubmitUserDetail (Dictionary<string,string> data) {
@@ -838,12 +838,12 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "gameList");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"name") != "null") {	
-						item.itemName = RequestData(temp,"name");
-						item.itemScore = RequestData(temp,"storeLinkApple");
-						item.imageURL = RequestData(temp,"icon");
+					if (RequestData(entry,"name") != "null") {	
+						item.itemName = RequestData(entry,"name");
+						item.itemScore = RequestData(entry,"storeLinkApple");
+						item.imageURL = RequestData(entry,"icon");
 						gameList.Add(item);
 					}else{
 						item.itemName = "No Data";
@@ -875,14 +875,14 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "rewardList");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"name") != "null") {
-						item.itemName = RequestData(temp,"name");
-						item.itemScore = RequestData(temp,"reward_points_required");
-						item.link = RequestData(temp,"gc_store_link");
+					if (RequestData(entry,"name") != "null") {
+						item.itemName = RequestData(entry,"name");
+						item.itemScore = RequestData(entry,"reward_points_required");
+						item.link = RequestData(entry,"gc_store_link");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"icon");
+						string imgURL = RequestData(entry,"icon");
 						item.imageURL = imgURL;
 						rewardList.Add(item);
 					} else {
@@ -922,13 +922,13 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"gc_login") != "null") {
-						item.itemName = RequestData(temp,"gc_login");
-						item.itemScore = RequestData(temp,"gc_score");
+					if (RequestData(entry,"gc_login") != "null") {
+						item.itemName = RequestData(entry,"gc_login");
+						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"avatar");
+						string imgURL = RequestData(entry,"avatar");
 						item.imageURL = imgURL;
 						weeklyList.Add(item);
 					} else {
@@ -962,13 +962,13 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"gc_login") != "null") {
-						item.itemName = RequestData(temp,"gc_login");
-						item.itemScore = RequestData(temp,"gc_score");
+					if (RequestData(entry,"gc_login") != "null") {
+						item.itemName = RequestData(entry,"gc_login");
+						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"avatar");
+						string imgURL = RequestData(entry,"avatar");
 						item.imageURL = imgURL;
 						dailyList.Add(item);
 					} else {
@@ -1004,13 +1004,13 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"gc_login") != "null") {
-						item.itemName = RequestData(temp,"gc_login");
-						item.itemScore = RequestData(temp,"gc_score");
+					if (RequestData(entry,"gc_login") != "null") {
+						item.itemName = RequestData(entry,"gc_login");
+						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"avatar");
+						string imgURL = RequestData(entry,"avatar");
 						item.imageURL = imgURL;
 						alltimeList.Add(item);
 					}else {
@@ -1048,7 +1048,7 @@ public class GCManager : MonoBehaviour {
 		}
 	}
 	public bool loadImage(List<GameChangerItem> list){
-		int index = 0;
+		int loadedCount = 0;
 		if (currentPage != PageName.TestSample_Page) {
 			for (int i = 0; i < list.Count; i++) { 
 				
@@ -1076,11 +1076,11 @@ public class GCManager : MonoBehaviour {
 				}
 				
 				if (_item.locked) {
-					index++;
+					loadedCount++;
 				}
 			}
 			
-			if (index == list.Count) {
+			if (loadedCount == list.Count) {
 				if (_imageCallType == LoadImageCall.NotifiImage) {
 					GCInfo._notifImage = list [0].itemImage;
 				}
