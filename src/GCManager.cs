@@ -85,7 +85,6 @@ public class GCManager : MonoBehaviour {
 		}
 	}
 	private GUIStyle testMsg;
-	private static string jSonTxt;
 	private static string key = string.Empty;
 	public static float angle;
 	private int loadimagedimension = 68; 
@@ -604,7 +603,7 @@ public class GCManager : MonoBehaviour {
 		Dictionary<string,string> powerUps = new Dictionary<string, string>();
 		if (pairs[0] != string.Empty){
 			for (int i=0;i<pairs.Length;i++){
-				string[] keyValue = pairs[i].ToString().Split(":".ToCharArray());
+				string[] keyValue = pairs[i].Split(":".ToCharArray());
 				powerUps.Add(keyValue[0],keyValue[1]);
 			}
 		}
@@ -882,8 +881,7 @@ public class GCManager : MonoBehaviour {
 						item.itemScore = RequestData(entry,"reward_points_required");
 						item.link = RequestData(entry,"gc_store_link");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(entry,"icon");
-						item.imageURL = imgURL;
+						item.imageURL = RequestData(entry,"icon");
 						rewardList.Add(item);
 					} else {
 						item.itemName = "No Data";
@@ -928,8 +926,7 @@ public class GCManager : MonoBehaviour {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(entry,"avatar");
-						item.imageURL = imgURL;
+						item.imageURL = RequestData(entry,"avatar");
 						weeklyList.Add(item);
 					} else {
 						item.itemName = "No Data";
@@ -968,8 +965,7 @@ public class GCManager : MonoBehaviour {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(entry,"avatar");
-						item.imageURL = imgURL;
+						item.imageURL = RequestData(entry,"avatar");
 						dailyList.Add(item);
 					} else {
 						item.itemName = "No Data";
@@ -1010,8 +1006,7 @@ public class GCManager : MonoBehaviour {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = _gcLogo;
-						string imgURL = RequestData(entry,"avatar");
-						item.imageURL = imgURL;
+						item.imageURL = RequestData(entry,"avatar");
 						alltimeList.Add(item);
 					}else {
 						item.itemName = "No Data";
@@ -1032,7 +1027,6 @@ public class GCManager : MonoBehaviour {
 		
 	}
 	IEnumerator GetImage(string path){
-		Texture2D imageResult = null;
 		WWW www = new WWW(path);
 		
 		yield return www.texture;
@@ -1229,15 +1223,13 @@ public class GCManager : MonoBehaviour {
 		case GCJSONObjects.Type.NULL :
 			break;
 		case GCJSONObjects.Type.NUMBER :
-			jSonTxt = Convert.ToString(obj.n);
-			result = jSonTxt;
+			result = Convert.ToString(obj.n);
 			if (key == refKey){
 				return result;
 			}
 			break;
 		case GCJSONObjects.Type.STRING :
-			jSonTxt = obj.str;
-			result = jSonTxt;
+			result = obj.str;
 			if (key == refKey){
 				return result;
 			}
