@@ -101,12 +101,6 @@ public class GCManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (app_token == string.Empty) {
-			app_token = string.Empty;
-		}
-		if (app_key == string.Empty) {
-			app_key = string.Empty;
-		}
 		GCInfo.Start ();
 		currentPage = PageName.Main_Page;
 		PrevPage = PageName.None;
@@ -119,9 +113,6 @@ public class GCManager : MonoBehaviour {
 		gcIcon = Resources.Load ("GcLogin/GC_icon") as Texture2D;
 		logoRect = new Rect ((GCInfo.MAX_WIDTH-645)/2,GCInfo.MAX_HEIGHT/2 - 242,645,129);
 		rotateRect = new Rect ((GCInfo.MAX_WIDTH-loadimagedimension)/2, logoRect.y + 300, loadimagedimension, loadimagedimension);
-		if (Screen.width > Screen.height) {
-			_loading.Init(_loadIcon, new Rect (0, 0, loadimagedimension, loadimagedimension),false);
-		} else
 		_loading.Init(_loadIcon, new Rect (0, 0, loadimagedimension, loadimagedimension),false);
 
 		_loading.SetSize (_loading.GetDrawRect ().width, _loading.GetDrawRect ().width, true);
@@ -880,7 +871,6 @@ public class GCManager : MonoBehaviour {
 						item.itemName = RequestData(entry,"name");
 						item.itemScore = RequestData(entry,"reward_points_required");
 						item.link = RequestData(entry,"gc_store_link");
-						item.imageURL = _gcLogo;
 						item.imageURL = RequestData(entry,"icon");
 						rewardList.Add(item);
 					} else {
@@ -925,7 +915,6 @@ public class GCManager : MonoBehaviour {
 					if (RequestData(entry,"gc_login") != "null") {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
-						item.imageURL = _gcLogo;
 						item.imageURL = RequestData(entry,"avatar");
 						weeklyList.Add(item);
 					} else {
@@ -964,7 +953,6 @@ public class GCManager : MonoBehaviour {
 					if (RequestData(entry,"gc_login") != "null") {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
-						item.imageURL = _gcLogo;
 						item.imageURL = RequestData(entry,"avatar");
 						dailyList.Add(item);
 					} else {
@@ -1005,7 +993,6 @@ public class GCManager : MonoBehaviour {
 					if (RequestData(entry,"gc_login") != "null") {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
-						item.imageURL = _gcLogo;
 						item.imageURL = RequestData(entry,"avatar");
 						alltimeList.Add(item);
 					}else {
