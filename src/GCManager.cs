@@ -40,7 +40,7 @@ public class GCManager : MonoBehaviour {
 
 	public static List<GameChangerItem> rewardList;
 	public static List<GameChangerItem> weeklyList;
-	public static List<GameChangerItem> monthlyList;
+	public static List<GameChangerItem> dailyList;
 	public static List<GameChangerItem> alltimeList;
 	public static List<GameChangerItem> gameList;
 	public static List<GameChangerItem> notifyImage;
@@ -70,7 +70,7 @@ public class GCManager : MonoBehaviour {
 	private string _rewardURL;
 	private string _hiScoreURLAll;
 	private string _hiScoreRangeURLW;
-	private string _hiScoreRangeURLM;
+	private string _hiScoreRangeURLD;
 	private string _listURL;
 	private string _notifURL;
 	private string _gcLogo = "http://cdn.example/games/icons/GCicon.png";
@@ -85,7 +85,6 @@ public class GCManager : MonoBehaviour {
 		}
 	}
 	private GUIStyle testMsg;
-	private static string jSonTxt;
 	private static string key = string.Empty;
 	public static float angle;
 	private int loadimagedimension = 68; 
@@ -102,12 +101,6 @@ public class GCManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (app_token == string.Empty) {
-			app_token = string.Empty;
-		}
-		if (app_key == string.Empty) {
-			app_key = string.Empty;
-		}
 		GCInfo.Start ();
 		currentPage = PageName.Main_Page;
 		PrevPage = PageName.None;
@@ -120,19 +113,16 @@ public class GCManager : MonoBehaviour {
 		gcIcon = Resources.Load ("GcLogin/GC_icon") as Texture2D;
 		logoRect = new Rect ((GCInfo.MAX_WIDTH-645)/2,GCInfo.MAX_HEIGHT/2 - 242,645,129);
 		rotateRect = new Rect ((GCInfo.MAX_WIDTH-loadimagedimension)/2, logoRect.y + 300, loadimagedimension, loadimagedimension);
-		if (Screen.width > Screen.height) {
-			_loading.Init(_loadIcon, new Rect (0, 0, loadimagedimension, loadimagedimension),false);
-		} else
 		_loading.Init(_loadIcon, new Rect (0, 0, loadimagedimension, loadimagedimension),false);
 
 		_loading.SetSize (_loading.GetDrawRect ().width, _loading.GetDrawRect ().width, true);
 		_rewardURL =    mainUrl + "/games/" + app_key +   "/rewards?app_token=" + app_token;		
 		_hiScoreURLAll = mainUrl + "/games/" + app_key +   "/high_scores?app_token=" + app_token;
 		_hiScoreRangeURLW = mainUrl + "/games/" + app_key +   "/high_scores?days=7&app_token=" + app_token;
-		_hiScoreRangeURLM = mainUrl + "/games/" + app_key +   "/high_scores?days=1&app_token=" + app_token;
+		_hiScoreRangeURLD = mainUrl + "/games/" + app_key +   "/high_scores?days=1&app_token=" + app_token;
 		_listURL = mainUrl + "/games?app_token=" + app_token;
 		rewardList = new List<GameChangerItem>();
-		monthlyList = new List<GameChangerItem>();
+		dailyList = new List<GameChangerItem>();
 		weeklyList = new List<GameChangerItem>();
 		alltimeList = new List<GameChangerItem>();
 		gameList = new List<GameChangerItem>();
@@ -196,7 +186,7 @@ public class GCManager : MonoBehaviour {
 					loading = !leaderBoardReady;
 					break;
 				case LoadImageCall.LeaderMonthlyImages:
-					leaderBoardReady = loadImage (monthlyList);
+					leaderBoardReady = loadImage (dailyList);
 					loading = !leaderBoardReady;
 					break;
 				case LoadImageCall.LeaderWeeklyImages:
@@ -232,7 +222,7 @@ public class GCManager : MonoBehaviour {
 				StartCoroutine (LeaderAllTimeCall ());
 				break;
 			case APICall.LeaderMonthly:
-				StartCoroutine (LeaderMonthCall ());
+				StartCoroutine (LeaderDayCall ());
 				break;
 			case APICall.LeaderWeekly:
 				StartCoroutine (LeaderWeekCall ());
@@ -418,27 +408,27 @@ public class GCManager : MonoBehaviour {
 	}
 
 	// Involked where the screen have to change to 
-	public static void GoToPage(PageName p){
-		if (p != PageName.None){
+	public static void GoToPage(PageName page){
+		if (page != PageName.None){
 			CheckInternet();
 		}
-		if (p == PageName.NextScene) {
+		if (page == PageName.NextScene) {
 			Application.LoadLevel (GCInfo._nextScene);
 		}
 
 		if (!GCInfo._internetAvailable) {
-			if (p!=PageName.SuggestedItem_Page && p!=PageName.NextScene && p!= PageName.None && p != PageName.Main_Page) {
+			if (page!=PageName.SuggestedItem_Page && page!=PageName.NextScene && page!= PageName.None && page != PageName.Main_Page) {
 				errorMsg = "Network is needed for showing this page";
 				errorPopup = true;
 			} else {
 				PrevPage = currentPage;
-				currentPage = p;
+				currentPage = page;
 				swap = true;
 				loading = true;
 			}
 		} else {
 				PrevPage = currentPage;
-				currentPage = p;
+				currentPage = page;
 				swap = true;
 				if (currentPage != PageName.NextScene)
 					loading = true;
@@ -538,9 +528,9 @@ public class GCManager : MonoBehaviour {
 	public void GetUserDetails(string jsonText){
 		GCJSONObjects jObject = new GCJSONObjects(jsonText);
 		GCUserDetails.GetInstance().gcPoints = RequestData(jObject,"gc_points");
-		int highsc = Convert.ToInt32(RequestData(jObject,"high_score"));
+		int highScore = Convert.ToInt32(RequestData(jObject,"high_score"));
 		if (GCUserDetails.GetInstance().GetScore() == "0") {
-			GCUserDetails.GetInstance().SetScore(highsc);
+			GCUserDetails.GetInstance().SetScore(highScore);
 		}
 		if (!singleSignOn) {
 			gc_token = RequestData (jObject, "gc_token");
@@ -600,15 +590,15 @@ public class GCManager : MonoBehaviour {
 	}
 
 	public void GetPowerUpData(string text){
-		string[] temp = text.Split(",".ToCharArray());
-		Dictionary<string,string> tempD = new Dictionary<string, string>();
-		if (temp[0] != string.Empty){
-			for (int i=0;i<temp.Length;i++){
-				string[] tempW = temp[i].ToString().Split(":".ToCharArray());
-				tempD.Add(tempW[0],tempW[1]);
+		string[] pairs = text.Split(",".ToCharArray());
+		Dictionary<string,string> powerUps = new Dictionary<string, string>();
+		if (pairs[0] != string.Empty){
+			for (int i=0;i<pairs.Length;i++){
+				string[] keyValue = pairs[i].Split(":".ToCharArray());
+				powerUps.Add(keyValue[0],keyValue[1]);
 			}
 		}
-		GCUserDetails.GetInstance().inAppDetails = tempD;
+		GCUserDetails.GetInstance().inAppDetails = powerUps;
 	}
 
 	IEnumerator SubmitUserDetail (Dictionary<string,string> data) {
@@ -838,12 +828,12 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "gameList");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"name") != "null") {	
-						item.itemName = RequestData(temp,"name");
-						item.itemScore = RequestData(temp,"storeLinkApple");
-						item.imageURL = RequestData(temp,"icon");
+					if (RequestData(entry,"name") != "null") {	
+						item.itemName = RequestData(entry,"name");
+						item.itemScore = RequestData(entry,"storeLinkApple");
+						item.imageURL = RequestData(entry,"icon");
 						gameList.Add(item);
 					}else{
 						item.itemName = "No Data";
@@ -875,15 +865,13 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "rewardList");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"name") != "null") {
-						item.itemName = RequestData(temp,"name");
-						item.itemScore = RequestData(temp,"reward_points_required");
-						item.link = RequestData(temp,"gc_store_link");
-						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"icon");
-						item.imageURL = imgURL;
+					if (RequestData(entry,"name") != "null") {
+						item.itemName = RequestData(entry,"name");
+						item.itemScore = RequestData(entry,"reward_points_required");
+						item.link = RequestData(entry,"gc_store_link");
+						item.imageURL = RequestData(entry,"icon");
 						rewardList.Add(item);
 					} else {
 						item.itemName = "No Data";
@@ -922,14 +910,12 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"gc_login") != "null") {
-						item.itemName = RequestData(temp,"gc_login");
-						item.itemScore = RequestData(temp,"gc_score");
-						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"avatar");
-						item.imageURL = imgURL;
+					if (RequestData(entry,"gc_login") != "null") {
+						item.itemName = RequestData(entry,"gc_login");
+						item.itemScore = RequestData(entry,"gc_score");
+						item.imageURL = RequestData(entry,"avatar");
 						weeklyList.Add(item);
 					} else {
 						item.itemName = "No Data";
@@ -948,38 +934,36 @@ public class GCManager : MonoBehaviour {
 		}
 
 	}
-	IEnumerator LeaderMonthCall(){
-		if (monthlyList != null){
-			monthlyList.Clear();
+	IEnumerator LeaderDayCall(){
+		if (dailyList != null){
+			dailyList.Clear();
 		}
-		monthlyList = new List<GameChangerItem>();
+		dailyList = new List<GameChangerItem>();
 		MakeCall (APICall.None);
 		loading = true;
-		WWW www = new WWW (_hiScoreRangeURLM);
+		WWW www = new WWW (_hiScoreRangeURLD);
 		yield return(www);
 		if (www.isDone && www.error == null) {
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
 			jObject = RequestJasonObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"gc_login") != "null") {
-						item.itemName = RequestData(temp,"gc_login");
-						item.itemScore = RequestData(temp,"gc_score");
-						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"avatar");
-						item.imageURL = imgURL;
-						monthlyList.Add(item);
+					if (RequestData(entry,"gc_login") != "null") {
+						item.itemName = RequestData(entry,"gc_login");
+						item.itemScore = RequestData(entry,"gc_score");
+						item.imageURL = RequestData(entry,"avatar");
+						dailyList.Add(item);
 					} else {
 						item.itemName = "No Data";
 						item.itemScore = "0";
 						item.imageURL = _gcLogo;
-						monthlyList.Add(item);
+						dailyList.Add(item);
 					}
 				}
 			}
-			wwwList = new WWW[monthlyList.Count];
+			wwwList = new WWW[dailyList.Count];
 			_imageCallType = LoadImageCall.LeaderMonthlyImages;
 		} else {
 			errorMsg = www.error.ToString();
@@ -1004,14 +988,12 @@ public class GCManager : MonoBehaviour {
 			jObject = RequestJasonObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
-					GCJSONObjects temp = (GCJSONObjects)jObject.list[i];
+					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
 					GameChangerItem item = new GameChangerItem();
-					if (RequestData(temp,"gc_login") != "null") {
-						item.itemName = RequestData(temp,"gc_login");
-						item.itemScore = RequestData(temp,"gc_score");
-						item.imageURL = _gcLogo;
-						string imgURL = RequestData(temp,"avatar");
-						item.imageURL = imgURL;
+					if (RequestData(entry,"gc_login") != "null") {
+						item.itemName = RequestData(entry,"gc_login");
+						item.itemScore = RequestData(entry,"gc_score");
+						item.imageURL = RequestData(entry,"avatar");
 						alltimeList.Add(item);
 					}else {
 						item.itemName = "No Data";
@@ -1032,7 +1014,6 @@ public class GCManager : MonoBehaviour {
 		
 	}
 	IEnumerator GetImage(string path){
-		Texture2D imageResult = null;
 		WWW www = new WWW(path);
 		
 		yield return www.texture;
@@ -1048,7 +1029,7 @@ public class GCManager : MonoBehaviour {
 		}
 	}
 	public bool loadImage(List<GameChangerItem> list){
-		int index = 0;
+		int loadedCount = 0;
 		if (currentPage != PageName.TestSample_Page) {
 			for (int i = 0; i < list.Count; i++) { 
 				
@@ -1076,11 +1057,11 @@ public class GCManager : MonoBehaviour {
 				}
 				
 				if (_item.locked) {
-					index++;
+					loadedCount++;
 				}
 			}
 			
-			if (index == list.Count) {
+			if (loadedCount == list.Count) {
 				if (_imageCallType == LoadImageCall.NotifiImage) {
 					GCInfo._notifImage = list [0].itemImage;
 				}
@@ -1229,15 +1210,13 @@ public class GCManager : MonoBehaviour {
 		case GCJSONObjects.Type.NULL :
 			break;
 		case GCJSONObjects.Type.NUMBER :
-			jSonTxt = Convert.ToString(obj.n);
-			result = jSonTxt;
+			result = Convert.ToString(obj.n);
 			if (key == refKey){
 				return result;
 			}
 			break;
 		case GCJSONObjects.Type.STRING :
-			jSonTxt = obj.str;
-			result = jSonTxt;
+			result = obj.str;
 			if (key == refKey){
 				return result;
 			}
@@ -1272,7 +1251,7 @@ public class GCManager : MonoBehaviour {
 		rewardList = new List<GameChangerItem>();
 		alltimeList = new List<GameChangerItem>();
 		weeklyList = new List<GameChangerItem>();
-		monthlyList = new List<GameChangerItem>();
+		dailyList = new List<GameChangerItem>();
 	}
 
 	/// <summary>
