@@ -234,7 +234,7 @@ public class GCLeaderBoard : ScriptableObject
 			SetList();
 			SetLeaderList(GCManager.alltimeList, allTime);
 			SetLeaderList(GCManager.weeklyList, weeklyList);
-			SetLeaderList(GCManager.dailyList, todayList);
+			SetLeaderList(GCManager.todayList, todayList);
 			SetLeaderList(GCManager.rewardList, itemList);
 			
 			if(_leaderType == LeaderType.Monthly)

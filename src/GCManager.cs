@@ -40,7 +40,7 @@ public class GCManager : MonoBehaviour {
 
 	public static List<GameChangerItem> rewardList;
 	public static List<GameChangerItem> weeklyList;
-	public static List<GameChangerItem> dailyList;
+	public static List<GameChangerItem> todayList;
 	public static List<GameChangerItem> alltimeList;
 	public static List<GameChangerItem> gameList;
 	public static List<GameChangerItem> notifyImage;
@@ -122,7 +122,7 @@ public class GCManager : MonoBehaviour {
 		_hiScoreRangeURLD = mainUrl + "/games/" + app_key +   "/high_scores?days=1&app_token=" + app_token;
 		_listURL = mainUrl + "/games?app_token=" + app_token;
 		rewardList = new List<GameChangerItem>();
-		dailyList = new List<GameChangerItem>();
+		todayList = new List<GameChangerItem>();
 		weeklyList = new List<GameChangerItem>();
 		alltimeList = new List<GameChangerItem>();
 		gameList = new List<GameChangerItem>();
@@ -186,7 +186,7 @@ public class GCManager : MonoBehaviour {
 					loading = !leaderBoardReady;
 					break;
 				case LoadImageCall.LeaderMonthlyImages:
-					leaderBoardReady = loadImage (dailyList);
+					leaderBoardReady = loadImage (todayList);
 					loading = !leaderBoardReady;
 					break;
 				case LoadImageCall.LeaderWeeklyImages:
@@ -935,10 +935,10 @@ public class GCManager : MonoBehaviour {
 
 	}
 	IEnumerator LeaderDayCall(){
-		if (dailyList != null){
-			dailyList.Clear();
+		if (todayList != null){
+			todayList.Clear();
 		}
-		dailyList = new List<GameChangerItem>();
+		todayList = new List<GameChangerItem>();
 		MakeCall (APICall.None);
 		loading = true;
 		WWW www = new WWW (_hiScoreRangeURLD);
@@ -954,16 +954,16 @@ public class GCManager : MonoBehaviour {
 						item.itemName = RequestData(entry,"gc_login");
 						item.itemScore = RequestData(entry,"gc_score");
 						item.imageURL = RequestData(entry,"avatar");
-						dailyList.Add(item);
+						todayList.Add(item);
 					} else {
 						item.itemName = "No Data";
 						item.itemScore = "0";
 						item.imageURL = _gcLogo;
-						dailyList.Add(item);
+						todayList.Add(item);
 					}
 				}
 			}
-			wwwList = new WWW[dailyList.Count];
+			wwwList = new WWW[todayList.Count];
 			_imageCallType = LoadImageCall.LeaderMonthlyImages;
 		} else {
 			errorMsg = www.error.ToString();
@@ -1251,7 +1251,7 @@ public class GCManager : MonoBehaviour {
 		rewardList = new List<GameChangerItem>();
 		alltimeList = new List<GameChangerItem>();
 		weeklyList = new List<GameChangerItem>();
-		dailyList = new List<GameChangerItem>();
+		todayList = new List<GameChangerItem>();
 	}
 
 	/// <summary>

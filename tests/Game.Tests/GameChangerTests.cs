@@ -286,7 +286,7 @@ public class GameChangerTests : IDisposable
 		Post("/v1/games/jar/users/" + bob.Token + "/submit_score", "gc_score=900");
 		Post("/v1/games/jar/users/" + ann.Token + "/submit_score", "gc_score=1200");
 		Tap("TODAY");
-		Until(() => GCManager.dailyList.Count == 2 && !GCManager.loading && GUI.Drawn("bob"), "today board");
+		Until(() => GCManager.todayList.Count == 2 && !GCManager.loading && GUI.Drawn("bob"), "today board");
 		Tap("ALL TIME");
 		Until(() => GCManager.alltimeList.Count == 2 && !GCManager.loading && GUI.Drawn("900"), "all-time board");
 		Tap("WEEKLY");
