@@ -571,7 +571,7 @@ public class GCManager : MonoBehaviour {
 				GCInfo.testScrMsg = www.text;
 				Debug.Log (www.text);
 				GCJSONObjects jObj = new GCJSONObjects(www.text);
-				GCJSONObjects gObj = RequestJasonObject(jObj,"powerups");
+				GCJSONObjects gObj = RequestJSONObject(jObj,"powerups");
 				string userData = gObj.ToString();
 				userData = userData.Replace("\n",string.Empty);
 				userData = userData.Replace("\t",string.Empty);
@@ -825,7 +825,7 @@ public class GCManager : MonoBehaviour {
 			Debug.Log (www.text);
 			GCInfo.testScrMsg = www.text;
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
-			jObject = RequestJasonObject(jObject, "gameList");
+			jObject = RequestJSONObject(jObject, "gameList");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
 					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
@@ -862,7 +862,7 @@ public class GCManager : MonoBehaviour {
 		if (www.isDone && www.error == null) {
 			GCInfo.testScrMsg = www.text;
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
-			jObject = RequestJasonObject(jObject, "rewardList");
+			jObject = RequestJSONObject(jObject, "rewardList");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
 					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
@@ -907,7 +907,7 @@ public class GCManager : MonoBehaviour {
 			GCInfo.testScrMsg = www.text;
 			Debug.Log (www.text);
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
-			jObject = RequestJasonObject(jObject, "high_scores");
+			jObject = RequestJSONObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
 					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
@@ -945,7 +945,7 @@ public class GCManager : MonoBehaviour {
 		yield return(www);
 		if (www.isDone && www.error == null) {
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
-			jObject = RequestJasonObject(jObject, "high_scores");
+			jObject = RequestJSONObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
 					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
@@ -985,7 +985,7 @@ public class GCManager : MonoBehaviour {
 		if (www.isDone && www.error == null) {
 			GCInfo.testScrMsg = www.text;
 			GCJSONObjects jObject = new GCJSONObjects(www.text);
-			jObject = RequestJasonObject(jObject, "high_scores");
+			jObject = RequestJSONObject(jObject, "high_scores");
 			if (jObject.type == GCJSONObjects.Type.ARRAY) {
 				for (int i = 0; i < jObject.list.Count; i++) {
 					GCJSONObjects entry = (GCJSONObjects)jObject.list[i];
@@ -1227,7 +1227,7 @@ public class GCManager : MonoBehaviour {
 		}
 		return "null";
 	}
-	private GCJSONObjects RequestJasonObject(GCJSONObjects obj, string refKey){
+	private GCJSONObjects RequestJSONObject(GCJSONObjects obj, string refKey){
 		int i;
 		GCJSONObjects result ;
 		switch (obj.type) {
