@@ -96,9 +96,9 @@ public class GCLeaderBoard : ScriptableObject
 		
 		itemList	 = new List<LBItem>();
 		allTime 	 = new List<LBItem>();
-		todayList  = new List<LBItem>();
+		todayList	 = new List<LBItem>();
 		weeklyList 	 = new List<LBItem>();
-        currentList		 = new List<LBItem>();
+        currentList  = new List<LBItem>();
 		posList 	 = new List<LBItem>();
         
         okButton = new GUIStyle();
@@ -224,9 +224,9 @@ public class GCLeaderBoard : ScriptableObject
 		if(GCManager.leaderBoardReady)
 		{
 			allTime 	 = new List<LBItem>();
-			todayList  = new List<LBItem>();
+			todayList	 = new List<LBItem>();
 			weeklyList 	 = new List<LBItem>();
-			currentList		 = new List<LBItem>();
+			currentList  = new List<LBItem>();
 			itemList	 = new List<LBItem>();
 			
 			scrollPosition.y = 0;
